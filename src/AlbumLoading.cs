@@ -11,6 +11,7 @@ using Teltevex.Photo.Library;
 using Teltevex.Client;
 
 using Teltevex.Client.GUI;
+using Button = Teltevex.Client.TouchGUI.Button;
 
 namespace Teltevex.PhotosLive
 {

@@ -9,6 +9,7 @@ using Teltevex.Client.GUI;
 using Teltevex.Client.TouchGUI;
 using Teltevex.Photo.Library;
 using Button = Teltevex.Client.TouchGUI.Button;
+using ThreadSafe = Teltevex.Client.GUI.ThreadSafe;
 
 namespace Teltevex.PhotosLive
 {

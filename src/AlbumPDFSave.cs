@@ -7,6 +7,8 @@ using System.Threading;
 using Teltevex.Client;
 using Teltevex.Client.TouchGUI;
 using Teltevex.Client.GUI;
+using Button = Teltevex.Client.TouchGUI.Button;
+using ThreadSafe = Teltevex.Client.GUI.ThreadSafe;
 
 namespace Teltevex.PhotosLive
 {

@@ -7,6 +7,7 @@ using Teltevex.Client;
 using Teltevex.Client.GUI;
 using Teltevex.Client.TouchGUI;
 using Teltevex.Photo.Library;
+using Button = Teltevex.Client.TouchGUI.Button;
 
 namespace Teltevex.PhotosLive
 {

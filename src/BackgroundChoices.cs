@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Teltevex.Client;
 using Teltevex.Client.TouchGUI;
 using Teltevex.Client.GUI;
+using Button = Teltevex.Client.TouchGUI.Button;
 
 namespace Teltevex.PhotosLive
 {

@@ -10,7 +10,8 @@ namespace Teltevex.PhotosLive
 	using Teltevex.Client;
 	using Teltevex.Client.GUI;
 	using Teltevex.Client.TouchGUI;
-	using Teltevex.PhotoLibrary;
+	using Teltevex.Photo.Library;
+	using ThreadSafe = Teltevex.Client.GUI.ThreadSafe;
 
     /// <summary>
     /// BackgroundImages allows the user to select a specific image for the Photo Album background.

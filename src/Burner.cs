@@ -355,7 +355,7 @@ namespace Teltevex.PhotosLive
 			{
 				// Any exception ends the remaining discs and skips the receipt, but the thank-you
 				// message below still appears.
-				User.Errors.AddError("Burn Pictures", e.Message, false);
+				PhotoClient.AddError("Burn Pictures", e.Message, false);
 				MyHelp.Text = Language.Get("CDBurnFailed");
 				if (cd != null) cd.Dispose();
 				Invalidate();

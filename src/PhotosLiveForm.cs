@@ -12,8 +12,8 @@ using Teltevex.Client.GUI.Menus;
 using Teltevex.Client.TouchGUI;
 using Teltevex.Photo.Library;
 using Teltevex.Photo.Library.Bluetooth;
-using Teltevex.Photo.Library.ZipLib.Zip;
-using XPBurnComponent;
+using ICSharpCode.SharpZipLib.Zip;
+using ThreadSafe = Teltevex.Client.GUI.ThreadSafe;
 
 namespace Teltevex.PhotosLive
 {
@@ -22,74 +22,74 @@ namespace Teltevex.PhotosLive
 		private string[] PrintSubOptions;
 		private int PrintSubOptionIndex;
 
-		private BluetoothImage MyBluetoothImage;
-		private ViewImages MyViewImages;
-		private ImageEditor MyPhotoImageEditor;
-		private ChooseImages2 MyChooseImages;
-		private PreviewImages MyPreviewImages;
-		private ChooseBurn MyChooseBurn;
-		private SelectContainer MyPrintSubOptions;
-		private CDBurnAgreement MyCDBurnAgreement;
-		private PrintPhotoAgreement MyPrintPhotoAgreement;
-		private Burner MyBurner;
-		private LoginMenu MyDirectPrintLogin;
+		private BluetoothImage MyBluetoothImage = new BluetoothImage();
+		private ViewImages MyViewImages = new ViewImages();
+		private ImageEditor MyPhotoImageEditor = new ImageEditor();
+		private ChooseImages2 MyChooseImages = new ChooseImages2();
+		private PreviewImages MyPreviewImages = new PreviewImages();
+		private ChooseBurn MyChooseBurn = new ChooseBurn();
+		private SelectContainer MyPrintSubOptions = new SelectContainer();
+		private CDBurnAgreement MyCDBurnAgreement = new CDBurnAgreement();
+		private PrintPhotoAgreement MyPrintPhotoAgreement = new PrintPhotoAgreement();
+		private Burner MyBurner = new Burner();
+		private LoginMenu MyDirectPrintLogin = new LoginMenu();
 
 		private System.Threading.Timer Timeout;
 
-		private Attract MyAttract;
+		private Attract MyAttract = new Attract();
 		private MenuItemPlus AutoUpdate;
 		private ContextMenu SpareMenu;
-		private Toolbar MyToolbar;
+		private Toolbar MyToolbar = new Toolbar();
 		private ControlPanel MyControlPanel;
-		private InsertMedia MyInsertMedia;
+		private InsertMedia MyInsertMedia = new InsertMedia();
 
     private RenderContainer MyCurrentMenu;
-    private AlbumPhotoChoice MyChoice;
-		private ImageEditor MyImageEditor;
+    private AlbumPhotoChoice MyChoice = new AlbumPhotoChoice();
+		private ImageEditor MyImageEditor = new ImageEditor();
 
-		private TextEntryContainer MyUserName;
-		private TextEntryContainer MyUserPhone;
-		private TextEntryContainer MyUserEMail;
-    private TextEntryContainer MyAlbumSaveName;
-    private TextEntryContainer MyAlbumSavePDFName;
-		private TextEntryContainer MyEditAlbumText;
-		private TextEntryContainer MyUserAddressFirstLine;
-		private TextEntryContainer MyUserAddressTown;
-		private TextEntryContainer MyUserAddressPostalCode;
-		private TextEntryContainer MyPromotionCode;
-		private TextEntryContainer MyAddText;
-		private BadCodeControl MyBadCode;
-		private AlbumSaving MyAlbumSaving;
-		private AlbumLoading MyAlbumLoading;
-    private AlbumSaveChoice MyAlbumSavePDFChoice;
-    private AlbumPDFCheckSave MyAlbumSavePDFCheck;
-    private AlbumPDFSave MyAlbumSavePDF;
-		private Teltevex.Photo.Library.DriveMonitor MyDriveMonitor;
-		private Keyboard MyKeyboard;
-		private NumericKeyboard MyNumericKeyboard;
-		private PrintAlbumAgreement MyPrintAlbumAgreement;
-		private PrintMedia MyPrintMedia;
-		private PrintCopies MyPrintCopies;
-		private AlbumTypes MyAlbumTypes;
-		private Covers MyAlbumCovers;
-		private Covers MyChangeAlbumCover;
-		private ThemeOptions MyThemeOptions;
-		private ThemeSubOptions MyThemeSubOptions;
-		private AlbumEditor MyAlbumEditor;
-		private AlbumPreview MyAlbumPreview;
-    private ArrayList MyHistory;
+		private TextEntryContainer MyUserName = new TextEntryContainer();
+		private TextEntryContainer MyUserPhone = new TextEntryContainer();
+		private TextEntryContainer MyUserEMail = new TextEntryContainer();
+    private TextEntryContainer MyAlbumSaveName = new TextEntryContainer();
+    private TextEntryContainer MyAlbumSavePDFName = new TextEntryContainer();
+		private TextEntryContainer MyEditAlbumText = new TextEntryContainer();
+		private TextEntryContainer MyUserAddressFirstLine = new TextEntryContainer();
+		private TextEntryContainer MyUserAddressTown = new TextEntryContainer();
+		private TextEntryContainer MyUserAddressPostalCode = new TextEntryContainer();
+		private TextEntryContainer MyPromotionCode = new TextEntryContainer();
+		private TextEntryContainer MyAddText = new TextEntryContainer();
+		private BadCodeControl MyBadCode = new BadCodeControl();
+		private AlbumSaving MyAlbumSaving = new AlbumSaving();
+		private AlbumLoading MyAlbumLoading = new AlbumLoading();
+    private AlbumSaveChoice MyAlbumSavePDFChoice = new AlbumSaveChoice();
+    private AlbumPDFCheckSave MyAlbumSavePDFCheck = new AlbumPDFCheckSave();
+    private AlbumPDFSave MyAlbumSavePDF = new AlbumPDFSave();
+		private Teltevex.Photo.Library.DriveMonitor MyDriveMonitor = new Teltevex.Photo.Library.DriveMonitor();
+		private Keyboard MyKeyboard = new Keyboard();
+		private NumericKeyboard MyNumericKeyboard = new NumericKeyboard();
+		private PrintAlbumAgreement MyPrintAlbumAgreement = new PrintAlbumAgreement();
+		private PrintMedia MyPrintMedia = new PrintMedia();
+		private PrintCopies MyPrintCopies = new PrintCopies();
+		private AlbumTypes MyAlbumTypes = new AlbumTypes();
+		private Covers MyAlbumCovers = new Covers();
+		private Covers MyChangeAlbumCover = new Covers();
+		private ThemeOptions MyThemeOptions = new ThemeOptions();
+		private ThemeSubOptions MyThemeSubOptions = new ThemeSubOptions();
+		private AlbumEditor MyAlbumEditor = new AlbumEditor();
+		private AlbumPreview MyAlbumPreview = new AlbumPreview();
+    private ArrayList MyHistory = new ArrayList();
 		private LayoutText CurrentEditText;
 
-		private BackgroundChoices MyPageBackgroundChoice;
-		private BackgroundApply MyPageBackgroundApply;
-		private BackgroundColors MyPageBackgroundColor;
-		private BackgroundColors MyLayoutTextColor;
-		private BackgroundColors MyLayoutTextBackColor;
-		private BackgroundImages MyPageBackgroundImage;
-		private FrameChoice MyFrameChoice;
-		private FrameChoice MyAlbumFrameChoice;
-		private SelectContainer MyLayoutFontSize;
-		private ChooseFont MyLayoutFont;
+		private BackgroundChoices MyPageBackgroundChoice = new BackgroundChoices();
+		private BackgroundApply MyPageBackgroundApply = new BackgroundApply();
+		private BackgroundColors MyPageBackgroundColor = new BackgroundColors(true, false);
+		private BackgroundColors MyLayoutTextColor = new BackgroundColors(false, false);
+		private BackgroundColors MyLayoutTextBackColor = new BackgroundColors(false, true);
+		private BackgroundImages MyPageBackgroundImage = new BackgroundImages();
+		private FrameChoice MyFrameChoice = new FrameChoice();
+		private FrameChoice MyAlbumFrameChoice = new FrameChoice();
+		private SelectContainer MyLayoutFontSize = new SelectContainer();
+		private ChooseFont MyLayoutFont = new ChooseFont();
 
 		private bool PageBackDouble;
 		private bool HasPromotion;
@@ -99,7 +99,7 @@ namespace Teltevex.PhotosLive
 		private string PageBackImage;
 
 		private PhotoStyles MyBorderStyle;
-		private ConfirmExitControl MyConfirmExit;
+		private ConfirmExitControl MyConfirmExit = new ConfirmExitControl();
 
 		private bool IsAlbum;
 
@@ -1231,7 +1231,7 @@ namespace Teltevex.PhotosLive
 
 		private void MyLayoutTextColor_OnComplete(object Sender)
 		{
-			CurrentEditText.BackgroundColor = (Color)Sender;
+			CurrentEditText.TextColor = (Color)Sender;
 			MyToolbar_OnBack(this);
 		}
 

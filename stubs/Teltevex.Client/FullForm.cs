@@ -1,0 +1,188 @@
+// Stand-in for the kiosk framework's main window: borderless and full screen on one display, with
+// a centred overlay (the ghost), the operator PIN pad and the operator menu's common entries.
+using System;
+using System.Collections;
+using System.Drawing;
+using System.Windows.Forms;
+using Teltevex.Client.TouchGUI;
+
+namespace Teltevex.Client
+{
+	public class FullForm : Form
+	{
+		bool MyHideCursor;
+		bool MyCursorShown = true;
+		Control MyGhost;
+		LoginMenu MyPinPad = new LoginMenu();
+		ArrayList MyTaps = new ArrayList();
+
+		public FullForm(string Title, Icon NewIcon, bool HideCursor, Display NewDisplay)
+		{
+			Text = Title;
+			Icon = NewIcon;
+			MyHideCursor = HideCursor;
+			FormBorderStyle = FormBorderStyle.None;
+			StartPosition = FormStartPosition.Manual;
+			Bounds = NewDisplay.Bounds;
+			MyPinPad.OnPin += new SimpleEventHandler(MyPinPad_OnPin);
+			UpdateCursor();
+		}
+
+		/// <summary>
+		/// Shows the control over every screen, centred and moved down by YOffset.
+		/// </summary>
+		public void ShowGhost(Control Ghost, int YOffset)
+		{
+			HideGhost();
+			MyGhost = Ghost;
+			Ghost.Bounds = new Rectangle(ClientSize.Width / 4, ClientSize.Height / 4 + YOffset, ClientSize.Width / 2, ClientSize.Height / 2);
+			Controls.Add(Ghost);
+			Ghost.Visible = true;
+			Ghost.BringToFront();
+		}
+
+		public void ShowGhost(Control Ghost)
+		{
+			ShowGhost(Ghost, 0);
+		}
+
+		public void HideGhost()
+		{
+			if (MyGhost != null)
+			{
+				Controls.Remove(MyGhost);
+				MyGhost = null;
+			}
+		}
+
+		public void ShowCursor(bool Show)
+		{
+			if (Show && !MyCursorShown) Cursor.Show();
+			if (!Show && MyCursorShown) Cursor.Hide();
+			MyCursorShown = Show;
+		}
+
+		/// <summary>
+		/// Puts the pointer back as the form was made: hidden on a touch kiosk.
+		/// </summary>
+		public void UpdateCursor()
+		{
+			ShowCursor(!MyHideCursor);
+		}
+
+		public virtual void OnCorrectPin()
+		{
+			HideGhost();
+		}
+
+		void MyPinPad_OnPin(object Sender)
+		{
+			bool Correct = MyPinPad.Pin == AppSettings.OperatorPin;
+			MyPinPad.Pin = "";
+			HideGhost();
+			if (Correct) OnCorrectPin();
+		}
+
+		protected override void OnControlAdded(ControlEventArgs e)
+		{
+			e.Control.MouseDown += new MouseEventHandler(Child_MouseDown);
+			base.OnControlAdded(e);
+		}
+
+		protected override void OnControlRemoved(ControlEventArgs e)
+		{
+			e.Control.MouseDown -= new MouseEventHandler(Child_MouseDown);
+			base.OnControlRemoved(e);
+		}
+
+		protected override void OnMouseDown(MouseEventArgs e)
+		{
+			Child_MouseDown(this, e);
+			base.OnMouseDown(e);
+		}
+
+		/// <summary>
+		/// Three taps within two seconds in the strip (a tenth of the screen) on the side named by
+		/// AppSettings.PinpadPosition open the operator PIN pad.
+		/// </summary>
+		void Child_MouseDown(object Sender, MouseEventArgs e)
+		{
+			Point P = PointToClient(((Control)Sender).PointToScreen(e.Location));
+			bool InStrip = false;
+			switch (AppSettings.PinpadPosition)
+			{
+				case PinpadPositions.Top: InStrip = P.Y < ClientSize.Height / 10; break;
+				case PinpadPositions.Bottom: InStrip = P.Y > ClientSize.Height * 9 / 10; break;
+				case PinpadPositions.Left: InStrip = P.X < ClientSize.Width / 10; break;
+				case PinpadPositions.Right: InStrip = P.X > ClientSize.Width * 9 / 10; break;
+			}
+			if (!InStrip || MyGhost == MyPinPad)
+			{
+				MyTaps.Clear();
+				return;
+			}
+			MyTaps.Add(DateTime.Now);
+			if (MyTaps.Count > 3) MyTaps.RemoveAt(0);
+			if (MyTaps.Count == 3 && (DateTime.Now - (DateTime)MyTaps[0]).TotalSeconds < 2)
+			{
+				MyTaps.Clear();
+				MyPinPad.Text = Language.Get("OperatorPin");
+				ShowGhost(MyPinPad);
+			}
+		}
+
+		/// <summary>
+		/// The entries every kiosk has; a program's own entries are handled by its override.
+		/// </summary>
+		public virtual void OnMenuPress(object Sender, EventArgs e)
+		{
+			string Entry = ((MenuItem)Sender).Text;
+			switch (Entry)
+			{
+				case "Quit":
+					Close();
+					break;
+				case "Preferences":
+					using (SettingsForm Preferences = new SettingsForm(Entry))
+					{
+						foreach (string Name in new string[] { "Timeout", "TouchKeyboard", "MenuLock", "ConfirmExit", "OperatorPin" })
+						{
+							Preferences.AddSetting(typeof(AppSettings), Name, Language.Get("Setting" + Name));
+						}
+						ShowCursor(true);
+						Preferences.ShowDialog(this);
+						UpdateCursor();
+					}
+					break;
+				case "Styles":
+					using (SettingsForm Styles = new SettingsForm(Entry))
+					{
+						foreach (string Name in new string[] { "BackgroundColor", "MenuColor", "HighlightColor", "TextColor", "SymbolColor" })
+						{
+							Styles.AddSetting(typeof(Style), Name, Language.Get("Setting" + Name));
+						}
+						ShowCursor(true);
+						Styles.ShowDialog(this);
+						UpdateCursor();
+					}
+					break;
+				case "About":
+				case "Help":
+				case "License":
+				case "Check For Updates":
+					ShowMessage(Entry, Language.Get("Menu" + Entry.Replace(" ", ""), AppSettings.AppName));
+					break;
+				default:
+					if (Entry.EndsWith(".com")) ShowMessage(Entry, Language.Get("MenuWebsite", Entry));
+					break;
+			}
+		}
+
+		void ShowMessage(string Title, string Text)
+		{
+			ShowCursor(true);
+			MessageBox.Show(this, Text, Title);
+			UpdateCursor();
+		}
+	}
+}

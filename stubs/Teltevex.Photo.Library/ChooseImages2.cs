@@ -1,0 +1,20 @@
+// Stand-in for the photo library's print choice screen.
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using Teltevex.Client;
+using Teltevex.Client.GUI;
+using Teltevex.Client.GUI.ThreadSafe;
+using Teltevex.Client.TouchGUI;
+
+namespace Teltevex.Photo.Library
+{
+	public class ChooseImages2 : RenderContainer
+	{
+		public event SimpleEventHandler OnComplete;
+
+		public void Refresh(bool Reset, string Folder)
+		{
+		}
+	}
+}

@@ -1,0 +1,16 @@
+// Stand-in for the photo library's frame picker screen.
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using Teltevex.Client;
+using Teltevex.Client.GUI;
+using Teltevex.Client.GUI.ThreadSafe;
+using Teltevex.Client.TouchGUI;
+
+namespace Teltevex.Photo.Library
+{
+	public class FrameChoice : RenderContainer
+	{
+		public event SimpleEventHandler OnComplete;
+	}
+}

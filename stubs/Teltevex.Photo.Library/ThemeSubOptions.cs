@@ -1,0 +1,20 @@
+// Stand-in for the photo library's album theme list screen.
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using Teltevex.Client;
+using Teltevex.Client.GUI;
+using Teltevex.Client.GUI.ThreadSafe;
+using Teltevex.Client.TouchGUI;
+
+namespace Teltevex.Photo.Library
+{
+	public class ThemeSubOptions : RenderContainer
+	{
+		public event ThemeSelectedEventHandler OnSelected;
+
+		public void Refresh(Album NewAlbum, bool Full)
+		{
+		}
+	}
+}
