@@ -17,8 +17,17 @@ namespace Teltevex.Photo.Library
 		ThinBlackBorder
 	}
 
+	/// <summary>
+	/// A picture from Content/Frames drawn over a photo.
+	/// </summary>
 	public class Frame
 	{
+		public string Filename;
+
+		public Frame(string Filename)
+		{
+			this.Filename = Filename;
+		}
 	}
 
 	public class LayoutText
@@ -32,6 +41,12 @@ namespace Teltevex.Photo.Library
 
 	public class LayoutPhoto
 	{
+		/// <summary>
+		/// The photo in the slot (an edited copy once edited); null when the slot is empty.
+		/// </summary>
+		public string Filename;
+		public Frame Frame;
+		public PhotoStyles Border;
 	}
 
 	public class LayoutPage
