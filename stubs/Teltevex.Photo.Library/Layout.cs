@@ -17,19 +17,6 @@ namespace Teltevex.Photo.Library
 		ThinBlackBorder
 	}
 
-	/// <summary>
-	/// A picture from Content/Frames drawn over a photo.
-	/// </summary>
-	public class Frame
-	{
-		public string Filename;
-
-		public Frame(string Filename)
-		{
-			this.Filename = Filename;
-		}
-	}
-
 	public class LayoutText
 	{
 		public string Text;
