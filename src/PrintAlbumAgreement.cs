@@ -29,6 +29,10 @@ namespace Teltevex.PhotosLive
 
         string MyOrderId = null;
 
+        // What the last paint showed: the order lines and the total.
+        StringBuilder MyString;
+        string PriceLine = null;
+
         public PrintAlbumAgreement()
         {
             Text = Language.Get("PrintAgreementTitle");
@@ -94,9 +98,7 @@ namespace Teltevex.PhotosLive
         {
             base.OnPaint(e);
 
-            string PriceLine = null;
-
-            StringBuilder MyString = new StringBuilder();
+            MyString = new StringBuilder();
 
             PriceLine = PrinterSettings.CurrencySymbol + Tools.ToMoney(MyAlbum.Price);
 
@@ -112,16 +114,15 @@ namespace Teltevex.PhotosLive
             if (MyCover != null)
             {
                 MyString.Append(MyCover.Group + " (" + MyCover.Name + ") ");
-                // A negative cover price means the price has to be asked for; only the positive
-                // branch ends the line, so the size text follows on the same line in the other two
-                // cases.
+                // A negative cover price means the price has to be asked for; each branch ends the
+                // line, so the size text starts a line of its own.
                 if (MyCover.Price < 0)
                 {
-                    MyString.Append(Language.Get("SeeManager"));
+                    MyString.Append(Language.Get("SeeManager") + "\r\n");
                 }
                 else if (MyCover.Price == 0)
                 {
-                    MyString.Append(Language.Get("Free"));
+                    MyString.Append(Language.Get("Free") + "\r\n");
                 }
                 else
                 {
@@ -169,7 +170,7 @@ namespace Teltevex.PhotosLive
             // Only a positive cover price is added, so a "see manager" cover leaves the sum
             // unchanged while a negative album price keeps the sum negative.
             double Sum = MyAlbum.Price;
-            if (MyCover != null && MyCover.Price > 0)
+            if (MyCover != null && MyCover.Price > 0 && Sum >= 0)
                 Sum += MyCover.Price;
 
             // The promotion row shows the undiscounted total of copies without the PDF charge,
@@ -186,9 +187,9 @@ namespace Teltevex.PhotosLive
 
             Art.FillRoundRectangle(e.Graphics, Style.GetForeBrush(Top.Left, Top.Top, Top.Width, Top.Height), Top, 0.2F);
 
-            // A total is shown when there is a positive item sum or a chargeable PDF; otherwise
-            // the panel reads pending or free.
-            if (Sum > 0 || (MyHasSavePDF && PrinterSettings.SaveAlbumPDFPrice > 0))
+            // A total is shown when there is a positive item sum, or free items and a chargeable
+            // PDF; otherwise the panel reads pending or free.
+            if (Sum > 0 || (Sum == 0 && MyHasSavePDF && PrinterSettings.SaveAlbumPDFPrice > 0))
             {
                 double SumPdF = 0;
                 if (MyHasSavePDF)

@@ -21,6 +21,16 @@ namespace Teltevex.Photo.Library
 		}
 
 		/// <summary>
+		/// The largest rectangle of that shape in the middle of Area.
+		/// </summary>
+		public static Rectangle Fit(SizeF Size, Rectangle Area)
+		{
+			float Scale = Math.Min(Area.Width / Size.Width, Area.Height / Size.Height);
+			int W = (int)(Size.Width * Scale), H = (int)(Size.Height * Scale);
+			return new Rectangle(Area.Left + (Area.Width - W) / 2, Area.Top + (Area.Height - H) / 2, W, H);
+		}
+
+		/// <summary>
 		/// The part of R at a place given in fractions of R.
 		/// </summary>
 		public static Rectangle Place(RectangleF Part, Rectangle R)
