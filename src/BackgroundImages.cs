@@ -44,7 +44,7 @@ namespace Teltevex.PhotosLive
 			ArrayList Al = new ArrayList();
 
 			// Check if backgrounds folder exists
-			if( Directory.Exists( AppSettings.ContentFolder + "Backgrounds\\" ) )
+			if( Directory.Exists( AppSettings.ContentFolder + "Backgrounds" + Path.DirectorySeparatorChar ) )
 			{
 				// There are various file types which could be selected as the background
 				string[] Exts = new string[] {	"*.bmp",
@@ -59,7 +59,7 @@ namespace Teltevex.PhotosLive
 				{
 					// GetFiles matches one pattern per call, so a file matching more than one
 					// pattern can be listed more than once.
-					MyBackgrounds = Directory.GetFiles( AppSettings.ContentFolder + "Backgrounds\\", Exts[i] );
+					MyBackgrounds = Directory.GetFiles( AppSettings.ContentFolder + "Backgrounds" + Path.DirectorySeparatorChar, Exts[i] );
 
 					// Add each item to the Arraylist
 					for( int i2 = 0; i2 < MyBackgrounds.Length; i2++ )

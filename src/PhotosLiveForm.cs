@@ -99,6 +99,8 @@ namespace Teltevex.PhotosLive
 		private string PageBackImage;
 
 		private PhotoStyles MyBorderStyle;
+		private BorderChoice MyBorderChoice = new BorderChoice();
+		private BorderApply MyBorderApply = new BorderApply();
 		private ConfirmExitControl MyConfirmExit = new ConfirmExitControl();
 
 		private bool IsAlbum;
@@ -634,6 +636,9 @@ namespace Teltevex.PhotosLive
 			MyAlbumEditor.OnLayoutTextFontSize+=new LayoutTextEditHandler(MyAlbumEditor_OnLayoutTextfontSize);
 			MyAlbumEditor.OnLayoutTextBackColor+=new LayoutTextEditHandler(MyAlbumEditor_OnLayoutTextBackColor);
 			MyAlbumEditor.OnLayoutPhotoFrame+=new LayoutPhotoEditHandler(MyAlbumEditor_OnLayoutPhotoFrame);
+			MyAlbumEditor.OnLayoutPhotoBorder+=new LayoutPhotoEditHandler(MyAlbumEditor_OnLayoutPhotoBorder);
+			MyBorderChoice.OnComplete+=new SimpleEventHandler(MyBorderChoice_OnComplete);
+			MyBorderApply.OnSelect+=new SimpleEventHandler(MyBorderApply_OnSelect);
 			MyAlbumEditor.OnComplete += new SimpleEventHandler(MyAlbumEditor_OnComplete);
 			MyAlbumEditor.OnSave += new SimpleEventHandler(MyAlbumEditor_OnSave);
 			MyAlbumEditor.MouseDown +=new MouseEventHandler(MyAlbumEditor_MouseDown);
@@ -701,8 +706,12 @@ namespace Teltevex.PhotosLive
 			Controls.Add(MyLayoutFont);
 			Controls.Add(MyFrameChoice);
 			Controls.Add(MyAlbumFrameChoice);
+			Controls.Add(MyBorderChoice);
+			Controls.Add(MyBorderApply);
 
 			MyAlbumFrameChoice.Visible = false;
+			MyBorderChoice.Visible = false;
+			MyBorderApply.Visible = false;
 			MyFrameChoice.Visible = false;
 			MyLayoutFont.Visible = false;
 			MyLayoutFontSize.Visible = false;
@@ -1171,6 +1180,20 @@ namespace Teltevex.PhotosLive
 		private void MyAlbumEditor_OnLayoutPhotoFrame(LayoutPhoto Photo)
 		{
 			ShowAlbumMenu(MenuTypes.AlbumFrameChoice);
+		}
+
+		private void MyAlbumEditor_OnLayoutPhotoBorder(LayoutPhoto Photo)
+		{
+			ShowAlbumMenu(MenuTypes.BorderChoice);
+		}
+
+		private void MyBorderApply_OnSelect(object Sender)
+		{
+			MyAlbumEditor.ChangeBorder(MyBorderStyle, MyBorderApply.BorderAll);
+			// The Apply entry is dropped here, and Back then removes BorderChoice: [.., AlbumEditor,
+			// BorderChoice, BorderApply] ends at [.., AlbumEditor].
+			MyHistory.RemoveAt(MyHistory.Count-1);
+			MyToolbar_OnBack(this);
 		}
 
 		private void MyLayoutTextBackColor_OnComplete(object Sender)
@@ -1990,6 +2013,12 @@ namespace Teltevex.PhotosLive
 				case MenuTypes.AlbumFrameChoice:
 					MyCurrentMenu = MyAlbumFrameChoice;
 					break;
+				case MenuTypes.BorderChoice:
+					MyCurrentMenu = MyBorderChoice;
+					break;
+				case MenuTypes.BorderApply:
+					MyCurrentMenu = MyBorderApply;
+					break;
 				case MenuTypes.AddText:
 					MyCurrentMenu = MyAddText;
 					ShowKeyboard = AppSettings.TouchKeyboard;
@@ -2151,6 +2180,8 @@ namespace Teltevex.PhotosLive
 			MyFrameChoice.Bounds = MyInsertMedia.Bounds;
 			MyAlbumFrameChoice.Bounds = MyInsertMedia.Bounds;
 			MyDirectPrintLogin.Bounds = MyInsertMedia.Bounds;
+			MyBorderChoice.Bounds = MyInsertMedia.Bounds;
+			MyBorderApply.Bounds = MyInsertMedia.Bounds;
 			
 			MyPrintMedia.Size = ClientSize;
 			MyToolbar.Bounds = new Rectangle(S, ClientSize.Height-S-ButtonHeight, ClientSize.Width-S-S, ButtonHeight);

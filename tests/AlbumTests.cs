@@ -1,10 +1,13 @@
+using System.Collections;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using System.Xml;
 using Teltevex.Client;
+using Teltevex.Client.TouchGUI;
 using Teltevex.Photo.Library;
 using Xunit;
+using Button = Teltevex.Client.TouchGUI.Button;
 
 namespace Teltevex.PhotosLive.Tests
 {
@@ -78,6 +81,102 @@ namespace Teltevex.PhotosLive.Tests
 			PrinterSettings.SaveAlbumPDFPrice = PDFPrice;
 			Assert.Equal(Total, Kit.Field(Agreement, "PriceLine"));
 			Assert.Contains(Line, Kit.Field(Agreement, "MyString").ToString());
+		}
+
+		/// <summary>
+		/// The form on the album editor with a theme of an album type, empty, as the album type,
+		/// cover and theme screens leave it.
+		/// </summary>
+		static PhotosLiveForm Editor(int Type, int Theme)
+		{
+			AlbumSettings.ClearLayouts(true);
+			PhotosLiveForm Form = new PhotosLiveForm();
+			Form.Show();
+			Kit.Call(Form, "MyChoice_OnSelected", 0);
+			Kit.Call(Form, "MyAlbumTypes_OnSelected", Type);
+			Kit.Call(Form, "MyAlbumCovers_OnSelected", AlbumSettings.GetAlbum(Type).Covers[0]);
+			Kit.Call(Form, "MyThemeOptions_OnSelected", AlbumSettings.GetAlbum(Type).Layouts[Theme], false);
+			Kit.Pump();
+			return Form;
+		}
+
+		static string History(PhotosLiveForm Form)
+		{
+			return string.Join(" ", ((ArrayList)Kit.Field(Form, "MyHistory")).ToArray());
+		}
+
+		/// <summary>
+		/// Each visible button of BackgroundApply, on the first page of a theme, puts blue on the
+		/// halves given (B blue, - not; a space between pages) and Back lands on the editor.
+		/// </summary>
+		[Theory]
+		[InlineData(0, 0, "0:B B B|1:B - -|2:B B B|3:B B B|6:B - -|7:B - -")]
+		[InlineData(0, 1, "0:BB BB B|2:B- B- B|3:-B -B B|6:B- -- -|7:-B -- -")]
+		[InlineData(1, 0, "0:B B B|1:B - -|4:B B B|5:B B B|8:B - -|9:B - -")]
+		[InlineData(1, 1, "0:BB BB|4:B- B-|5:-B -B|8:B- --|9:-B --")]
+		public void PageBackgroundGoesWhereTheApplyButtonSays(int Type, int Theme, string Expected)
+		{
+			using (PhotosLiveForm Form = Editor(Type, Theme))
+			{
+				AlbumEditor Edit = Kit.Field<AlbumEditor>(Form, "MyAlbumEditor");
+				RenderContainer Apply = Kit.Field<RenderContainer>(Form, "MyPageBackgroundApply");
+				string Before = History(Form);
+				ArrayList Seen = new ArrayList();
+				Kit.Call(Form, "MyAlbumEditor_OnLayoutPageBackColorEdit", Edit);
+				Kit.Call(Form, "MyToolbar_OnBack", Form);
+				foreach (Button B in (ArrayList)Kit.Field(Apply, "MyButtons"))
+				{
+					if (!B.Visible) continue;
+					foreach (LayoutPage Page in Edit.CurrentLayout.Pages) Page.BackColor = new Color[2];
+					Kit.Call(Form, "MyAlbumEditor_OnLayoutPageBackColorEdit", Edit);
+					Kit.Call(Form, "MyPageBackgroundChoice_OnSelect", Kit.Field(Form, "MyPageBackgroundChoice"));
+					Kit.Call(Form, "MyPageBackgroundColor_OnComplete", Color.Blue);
+					Kit.Tap(B);
+					string Pages = "";
+					foreach (LayoutPage Page in Edit.CurrentLayout.Pages)
+					{
+						Pages += " ";
+						for (int i = 0; i < (Page.Double ? 2 : 1); i++) Pages += (Page.BackColor[i] == Color.Blue) ? "B" : "-";
+					}
+					Seen.Add(B.Index + ":" + Pages.Trim());
+					Assert.Equal(Before, History(Form));
+					Assert.Same(Edit, Kit.Field(Form, "MyCurrentMenu"));
+				}
+				Assert.Equal(Expected, string.Join("|", Seen.ToArray()));
+			}
+			AlbumSettings.ClearLayouts(true);
+		}
+
+		[Fact]
+		public void BorderGoesOnTheSelectedPhotoOrOnAll()
+		{
+			using (PhotosLiveForm Form = Editor(0, 1))
+			{
+				AlbumEditor Edit = Kit.Field<AlbumEditor>(Form, "MyAlbumEditor");
+				RenderContainer Choice = Kit.Field<RenderContainer>(Form, "MyBorderChoice");
+				RenderContainer Apply = Kit.Field<RenderContainer>(Form, "MyBorderApply");
+				string Before = History(Form);
+				LayoutPhoto Second = (LayoutPhoto)Edit.CurrentPage.Photos[1];
+				Rectangle Slot = PrintAlbum.Place(Second.Bounds, (Rectangle)Kit.Call(Edit, "get_PageBounds"));
+				Kit.Tap(Edit, Slot.Left + 5, Slot.Top + 5);
+				foreach (string Which in new string[] { "MyApplyOne", "MyApplyAll" })
+				{
+					Kit.Tap(Kit.Field<Button[]>(Edit, "MyTools")[2]);
+					Assert.Same(Choice, Kit.Field(Form, "MyCurrentMenu"));
+					Kit.Tap(Choice, 30, 80);
+					Assert.Same(Apply, Kit.Field(Form, "MyCurrentMenu"));
+					Kit.Tap(Kit.Field<Button>(Apply, Which));
+					Assert.Equal(Before, History(Form));
+					Assert.Same(Edit, Kit.Field(Form, "MyCurrentMenu"));
+					string Borders = "";
+					foreach (LayoutPage Page in Edit.CurrentLayout.Pages)
+					{
+						foreach (LayoutPhoto Photo in Page.Photos) Borders += (Photo.Border == PhotoStyles.ThinBlackBorder) ? "T" : "-";
+					}
+					Assert.Equal((Which == "MyApplyOne") ? "-T----" : "TTTTTT", Borders);
+				}
+			}
+			AlbumSettings.ClearLayouts(true);
 		}
 	}
 }

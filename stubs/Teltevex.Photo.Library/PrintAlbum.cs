@@ -102,7 +102,7 @@ namespace Teltevex.Photo.Library
 			if (Photo == null && Print) return;
 			g.InterpolationMode = (Quality >= 100) ? InterpolationMode.HighQualityBicubic : InterpolationMode.Bilinear;
 			int Side = Math.Min(R.Width, R.Height);
-			int Line = Math.Max(1, Side / ((Style == PhotoStyles.ThickBlackBorder || Style == PhotoStyles.ThickWhiteBorder) ? 20 : 80));
+			int Line = Math.Max(2, Side / ((Style == PhotoStyles.ThickBlackBorder || Style == PhotoStyles.ThickWhiteBorder) ? 20 : 60));
 			Rectangle Inner = R;
 			switch (Style)
 			{
