@@ -121,6 +121,7 @@ namespace Teltevex.PhotosLive
 			MyCDBurnAgreement.OnComplete += new SimpleEventHandler(MyCDBurnAgreement_OnComplete);
 			MyBurner.OnComplete += new SimpleEventHandler(MyBurner_OnComplete);
 			// Timer for Attract
+			MyViewImages.MouseDown += new MouseEventHandler(Timeout_MouseDown);
 			MyChooseImages.MouseDown += new MouseEventHandler(Timeout_MouseDown);
 			MyPreviewImages.MouseDown += new MouseEventHandler(Timeout_MouseDown);
 			MyChooseBurn.MouseDown += new MouseEventHandler(Timeout_MouseDown);

@@ -34,6 +34,12 @@ namespace Teltevex.Photo.Library
 		static ArrayList MyPhotos = new ArrayList();
 		static ArrayList MyVideos = new ArrayList();
 		static string[] MyVideoTypes = { ".avi", ".mov", ".mp4", ".mpg", ".mpeg", ".wmv", ".3gp" };
+		static string[] MyPhotoTypes = { ".jpg", ".jpeg", ".png", ".bmp", ".gif" };
+
+		public static bool IsPhoto(string Filename)
+		{
+			return Array.IndexOf(MyPhotoTypes, Path.GetExtension(Filename).ToLower()) >= 0;
+		}
 
 		public static bool IsVideo(string Filename)
 		{
@@ -50,8 +56,24 @@ namespace Teltevex.Photo.Library
 				if (IsVideo(Filename)) MyVideos.Add(Image);
 				else MyPhotos.Add(Image);
 			}
-			if (OnUpdate != null) OnUpdate();
+			foreach (VEmpty Listener in Listeners(OnUpdate)) Listener();
 			return Image;
+		}
+
+		/// <summary>
+		/// The event's listeners less those on a closed form: a closed form stays subscribed to
+		/// the static events but cannot be invoked from another thread any more.
+		/// </summary>
+		internal static ArrayList Listeners(Delegate Event)
+		{
+			ArrayList List = new ArrayList();
+			if (Event == null) return List;
+			foreach (Delegate Listener in Event.GetInvocationList())
+			{
+				System.Windows.Forms.Control Target = Listener.Target as System.Windows.Forms.Control;
+				if ((Target == null) || !Target.IsDisposed) List.Add(Listener);
+			}
+			return List;
 		}
 
 		public static PhotoImage Get(int Index)

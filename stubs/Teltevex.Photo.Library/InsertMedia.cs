@@ -9,12 +9,30 @@ namespace Teltevex.Photo.Library
 	public class InsertMedia : RenderContainer
 	{
 		HelpText MyHelp = new HelpText();
+		System.Windows.Forms.Timer MyTimer = new System.Windows.Forms.Timer();
 
 		public InsertMedia()
 		{
 			Text = Language.Get("InsertMediaTitle");
 			MyHelp.Text = Language.Get("InsertMediaHelp");
 			AddRenderControl(MyHelp);
+			MyTimer.Interval = 500;
+			MyTimer.Tick += new EventHandler(MyTimer_Tick);
+		}
+
+		/// <summary>
+		/// While a drive is read, the help counts what is found so far.
+		/// </summary>
+		void MyTimer_Tick(object Sender, EventArgs e)
+		{
+			string Help = LoadMedia2.Stopped ? Language.Get("InsertMediaHelp") : Language.Get("InsertMediaLoading", Images.Count + Images.CountVideos);
+			if (MyHelp.Text != Help) MyHelp.Text = Help;
+		}
+
+		protected override void OnVisibleChanged(EventArgs e)
+		{
+			MyTimer.Enabled = Visible;
+			base.OnVisibleChanged(e);
 		}
 
 		protected override void OnResize(EventArgs e)
