@@ -1,0 +1,110 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using Teltevex.Client.TouchGUI;
+using Teltevex.Photo.Library;
+using Xunit;
+
+namespace Teltevex.PhotosLive.Tests
+{
+	public class EditBurnTests : IDisposable
+	{
+		string MyFolder = Path.Combine(Path.GetTempPath(), "editburn-" + Guid.NewGuid().ToString("N"));
+		PhotosLiveForm MyForm;
+
+		public EditBurnTests()
+		{
+			Directory.CreateDirectory(MyFolder);
+			Images.Clear();
+			PhotoClient.Start();
+			MyForm = new PhotosLiveForm();
+			MyForm.Show();
+			Kit.Pump();
+		}
+
+		public void Dispose()
+		{
+			MyForm.Dispose();
+			PhotoClient.Stop();
+			Images.Clear();
+			Directory.Delete(MyFolder, true);
+		}
+
+		string NewPhoto(string Name)
+		{
+			string File = Path.Combine(MyFolder, Name);
+			using (Bitmap Photo = new Bitmap(400, 300))
+			{
+				using (Graphics Canvas = Graphics.FromImage(Photo)) Canvas.Clear(Color.White);
+				Photo.Save(File, ImageFormat.Jpeg);
+			}
+			return File;
+		}
+
+		void Tap(object Screen, string Button)
+		{
+			Kit.Tap(Kit.Field<RenderControl>(Screen, Button));
+		}
+
+		[Fact]
+		public void TextAndFrameAreKeptInTheEditFileUntilTheNextSessionLoads()
+		{
+			string Photo = NewPhoto("a.jpg");
+			string Edit = PrinterSettings.GetEditFile(Photo);
+			Images.Add(Photo, "");
+			Kit.Call(MyForm, "MyViewImages_OnView", 0);
+			ImageEditor Editor = Kit.Field<ImageEditor>(MyForm, "MyPhotoImageEditor");
+			Tap(Editor, "MyAddText");
+			TextEntryContainer Entry = Kit.Field<TextEntryContainer>(MyForm, "MyAddText");
+			Entry.Value = " ";
+			Tap(Entry, "MyContinue");
+			Assert.Same(Entry, Kit.Field(MyForm, "MyCurrentMenu"));
+			Entry.Value = "Happy Birthday";
+			Tap(Entry, "MyContinue");
+			Tap(Editor, "MyFrameChoice");
+			FrameChoice Frames = Kit.Field<FrameChoice>(MyForm, "MyFrameChoice");
+			Kit.Tap(Frames, Frames.Width / 4, Frames.Height / 2);
+			Assert.Same(Editor, Kit.Field(MyForm, "MyCurrentMenu"));
+			Assert.False(File.Exists(Edit));
+
+			Kit.Call(MyForm, "MyToolbar_OnBack", (object)null);
+			using (Bitmap Saved = new Bitmap(Edit))
+			{
+				Assert.Equal(400, Saved.Width);
+				Color Border = Saved.GetPixel(3, 3);
+				Assert.True(Border.R > 150 && Border.B < 120, "gold frame " + Border);
+				Assert.True(Saved.GetPixel(45, 215).R < 160, "caption band");
+			}
+			// Editing goes on from the edited copy; leaving it unchanged writes nothing.
+			DateTime Written = File.GetLastWriteTimeUtc(Edit);
+			Kit.Call(MyForm, "MyViewImages_OnView", 0);
+			Assert.Equal(Edit, Kit.Field(Editor, "MySource"));
+			Tap(Editor, "MyDone");
+			Assert.Equal(Written, File.GetLastWriteTimeUtc(Edit));
+			Assert.True(File.Exists(Photo));
+
+			LoadMedia2.Letter = MyFolder;
+			Kit.Call(MyForm, "TSLoadMedia");
+			Assert.False(File.Exists(Edit));
+			Kit.Pump(3000, () => LoadMedia2.Stopped);
+		}
+
+		[Fact]
+		public void AnAlbumSlotEditIsANewFileTheSlotThenHolds()
+		{
+			string Photo = NewPhoto("b.jpg");
+			LayoutPhoto Slot = new LayoutPhoto();
+			Slot.Filename = Photo;
+			typeof(PhotosLiveForm).GetField("IsAlbum", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(MyForm, true);
+			Kit.Call(MyForm, "MyAlbumEditor_OnLayoutPhotoEdit", Slot);
+			Kit.Call(MyForm, "MyImageEditor_OnFrameChoice", (object)null);
+			Kit.Call(MyForm, "MyFrameChoice_OnComplete", Frame.All[0]);
+			Assert.Equal(Photo, Slot.Filename);
+			Kit.Call(MyForm, "MyToolbar_OnBack", (object)null);
+			Assert.NotEqual(Photo, Slot.Filename);
+			using (Bitmap Saved = new Bitmap(Slot.Filename)) Assert.True(Saved.GetPixel(3, 3).B < 120);
+			using (Bitmap Original = new Bitmap(Photo)) Assert.True(Original.GetPixel(3, 3).B > 240);
+		}
+	}
+}
