@@ -219,8 +219,8 @@ namespace Teltevex.PhotosLive
 					}
 					Invalidate();
 					Application.DoEvents();
-					// Polls every 500 ms until MediaInfo reports the disc is not blank. Exceptions
-					// while polling are ignored and polling goes on.
+					// Polls every 500 ms until MediaInfo reports a blank disc; a disc with files is
+					// ejected. Exceptions while polling are ignored and polling goes on.
 					while (true)
 					{
 						// A stop here, or at any later stop check, returns without a receipt or
@@ -235,7 +235,7 @@ namespace Teltevex.PhotosLive
 						Thread.Sleep(500);
 						try
 						{
-							if (!cd.MediaInfo.isBlank) break;
+							if (cd.MediaInfo.isBlank) break;
 							if (Directory.Exists(CD_Drive))
 							{
 								cd.Eject();

@@ -316,7 +316,7 @@ namespace Teltevex.PhotosLive
 				bool KeepGoing = false;
 				do
 				{
-					KeepGoing = (((MenuTypes)MyHistory[MyHistory.Count - 1]) == MenuTypes.ViewImages);
+					KeepGoing = (((MenuTypes)MyHistory[MyHistory.Count - 1]) != MenuTypes.ViewImages);
 					MyHistory.RemoveAt(MyHistory.Count - 1);
 				} while(KeepGoing);
 				ShowPhotoMenu(MenuTypes.ViewImages);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -12,10 +13,16 @@ namespace Teltevex.PhotosLive.Tests
 	{
 		string MyFolder = Path.Combine(Path.GetTempPath(), "editburn-" + Guid.NewGuid().ToString("N"));
 		PhotosLiveForm MyForm;
+		string MyDrive;
+		string MyOldDrive = PrinterSettings.CDBurnDrive;
+		string MyOldReceiptPrinter = PrinterSettings.ReceiptPrinter;
 
 		public EditBurnTests()
 		{
-			Directory.CreateDirectory(MyFolder);
+			MyDrive = Path.Combine(MyFolder, "CD");
+			Directory.CreateDirectory(MyDrive);
+			PrinterSettings.CDBurnDrive = MyDrive;
+			PrinterSettings.ReceiptPrinter = "none";
 			Images.Clear();
 			PhotoClient.Start();
 			MyForm = new PhotosLiveForm();
@@ -28,6 +35,8 @@ namespace Teltevex.PhotosLive.Tests
 			MyForm.Dispose();
 			PhotoClient.Stop();
 			Images.Clear();
+			PrinterSettings.CDBurnDrive = MyOldDrive;
+			PrinterSettings.ReceiptPrinter = MyOldReceiptPrinter;
 			Directory.Delete(MyFolder, true);
 		}
 
@@ -105,6 +114,63 @@ namespace Teltevex.PhotosLive.Tests
 			Assert.NotEqual(Photo, Slot.Filename);
 			using (Bitmap Saved = new Bitmap(Slot.Filename)) Assert.True(Saved.GetPixel(3, 3).B < 120);
 			using (Bitmap Original = new Bitmap(Photo)) Assert.True(Original.GetPixel(3, 3).B > 240);
+		}
+
+		[Fact]
+		public void ChosenPhotosGoOnTheDiscOnceTheUsedOneIsEjectedThenThePhotosShow()
+		{
+			File.WriteAllText(Path.Combine(MyDrive, "old.txt"), "used");
+			for (int i = 0; i < 3; i++) Images.Add(NewPhoto(i + ".jpg"), "");
+			Kit.Call(MyForm, "ShowPhotoMenu", MenuTypes.ViewImages);
+			Kit.Call(MyForm, "MyViewImages_OnBurn", (object)null);
+			ChooseBurn Choice = Kit.Field<ChooseBurn>(MyForm, "MyChooseBurn");
+			Kit.Tap(Kit.Field<PictureButton[]>(Choice, "MyTiles")[0]);
+			Kit.Tap(Kit.Field<PictureButton[]>(Choice, "MyTiles")[2]);
+			Kit.Tap(Kit.Field<Button[]>(Choice, "MyButtons")[4]);
+			Tap(Kit.Field(MyForm, "MyCDBurnAgreement"), "MyAgree");
+			ArrayList History = Kit.Field<ArrayList>(MyForm, "MyHistory");
+			Assert.True(Kit.Pump(8000, () => History.Count == 2));
+			Assert.Equal(new object[] { MenuTypes.Title, MenuTypes.ViewImages }, History.ToArray());
+			string[] Burnt = Directory.GetFiles(MyDrive);
+			Array.Sort(Burnt);
+			Assert.Equal(new string[] { Path.Combine(MyDrive, "0.jpg"), Path.Combine(MyDrive, "2.jpg") }, Burnt);
+			Assert.True(File.Exists(Path.Combine(MyDrive + "-ejected", "1", "old.txt")));
+		}
+
+		[Fact]
+		public void BackDuringABurnStopsIt()
+		{
+			Images.Add(NewPhoto("a.jpg"), "").Burn = true;
+			Kit.Call(MyForm, "ShowPhotoMenu", MenuTypes.CDBurnAgreement);
+			Kit.Call(MyForm, "MyCDBurnAgreement_OnComplete", (object)null);
+			Kit.Call(MyForm, "MyToolbar_OnBack", (object)null);
+			Kit.Pump(1500);
+			Assert.Same(Kit.Field(MyForm, "MyCDBurnAgreement"), Kit.Field(MyForm, "MyCurrentMenu"));
+			Assert.Empty(Directory.GetFiles(MyDrive));
+		}
+
+		[Fact]
+		public void WithoutARecorderTheBurnerSaysSo()
+		{
+			PrinterSettings.CDBurnDrive = Path.Combine(MyFolder, "none");
+			Images.Add(NewPhoto("a.jpg"), "").Burn = true;
+			Burner Burner = new Burner();
+			bool Done = false;
+			Burner.OnComplete += delegate { Done = true; };
+			Burner.Start();
+			Assert.True(Kit.Pump(5000, () => Done));
+			Assert.Equal(Teltevex.Client.Language.Get("CDBurnNotFound"), Kit.Field<HelpText>(Burner, "MyHelp").Text);
+		}
+
+		[Theory]
+		[InlineData("E", "E:\\")]
+		[InlineData("E:", "E:\\")]
+		[InlineData("E:\\", "E:\\")]
+		[InlineData("/media/cd", "/media/cd")]
+		[InlineData("Recorder1", "Recorder1")]
+		public void GetLetterMakesARootOfALetterAndKeepsOtherNames(string Name, string Letter)
+		{
+			Assert.Equal(Letter, Kit.Call(new Burner(), "GetLetter", Name));
 		}
 	}
 }
