@@ -62,6 +62,7 @@ namespace Teltevex.PhotosLive.Tests
 			string Photo = NewPhoto("a.jpg");
 			string Edit = PrinterSettings.GetEditFile(Photo);
 			Images.Add(Photo, "");
+			Kit.Call(MyForm, "ShowPhotoMenu", MenuTypes.ViewImages);
 			Kit.Call(MyForm, "MyViewImages_OnView", 0);
 			ImageEditor Editor = Kit.Field<ImageEditor>(MyForm, "MyPhotoImageEditor");
 			Tap(Editor, "MyAddText");
