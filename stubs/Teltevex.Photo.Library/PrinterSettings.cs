@@ -154,25 +154,118 @@ namespace Teltevex.Photo.Library
 			return AppSettings.ContentFolder + "Edits" + Path.DirectorySeparatorChar + ((uint)Filename.GetHashCode()).ToString("x8") + "-" + Path.GetFileName(Filename);
 		}
 
-		// Chosen prints: filled by the photo printing screens.
+		// Chosen prints: filled by the photo printing screens, one PrintChoice per photo and size.
+
+		static ArrayList MyChosen = new ArrayList();
 
 		public static void IClearCopies()
 		{
+			MyChosen.Clear();
+		}
+
+		/// <summary>
+		/// The copies of a photo in a size; null stands for every photo, or every size.
+		/// </summary>
+		internal static int GetCopies(string Filename, PrintSize Size)
+		{
+			int Copies = 0;
+			foreach (PrintChoice Choice in MyChosen) if ((Filename == null || Choice.Filename == Filename) && (Size == null || Choice.Size == Size)) Copies += Choice.Copies;
+			return Copies;
+		}
+
+		/// <summary>
+		/// Sets the copies of a photo in a size; 0 takes it out of the choice.
+		/// </summary>
+		internal static void SetCopies(string Filename, PrintSize Size, int Copies)
+		{
+			for (int i = MyChosen.Count - 1; i >= 0; i--)
+			{
+				PrintChoice Old = (PrintChoice)MyChosen[i];
+				if (Old.Filename == Filename && Old.Size == Size) MyChosen.RemoveAt(i);
+			}
+			if (Copies <= 0) return;
+			PrintChoice Choice = new PrintChoice();
+			Choice.Filename = Filename;
+			Choice.Size = Size;
+			Choice.Copies = Copies;
+			MyChosen.Add(Choice);
+		}
+
+		/// <summary>
+		/// The chosen prints, size by size in the order of PrintSizes.
+		/// </summary>
+		internal static ArrayList GetChosen()
+		{
+			ArrayList List = new ArrayList();
+			foreach (PrintSize Size in PrintSizes)
+			{
+				foreach (PrintChoice Choice in MyChosen) if (Choice.Size == Size) List.Add(Choice);
+			}
+			return List;
+		}
+
+		/// <summary>
+		/// The chosen sizes, in the order of PrintSizes.
+		/// </summary>
+		static ArrayList GetSelectedSizes()
+		{
+			ArrayList List = new ArrayList();
+			foreach (PrintChoice Choice in GetChosen()) if (!List.Contains(Choice.Size)) List.Add(Choice.Size);
+			return List;
 		}
 
 		public static bool HasSelectedType(IPrintSizeType Type)
 		{
+			foreach (PrintSize Size in GetSelectedSizes()) if (Size.Type == Type) return true;
 			return false;
+		}
+
+		/// <summary>
+		/// The chosen sizes that have options: one answer is asked for each, in this order.
+		/// </summary>
+		static ArrayList GetOptionSizes()
+		{
+			ArrayList List = new ArrayList();
+			foreach (PrintSize Size in GetSelectedSizes()) if (Size.Options.Length > 0) List.Add(Size);
+			return List;
 		}
 
 		public static int GetTotalOptions()
 		{
-			return 0;
+			return GetOptionSizes().Count;
 		}
 
 		public static PrintSize GetOption(int Index)
 		{
-			return null;
+			return (PrintSize)GetOptionSizes()[Index];
 		}
+
+		/// <summary>
+		/// The answer given for the size's option, shown through Language when it starts with "~";
+		/// "" when none was given.
+		/// </summary>
+		internal static string GetOptionText(string[] Options, PrintSize Size)
+		{
+			int Index = GetOptionSizes().IndexOf(Size);
+			if (Options == null || Index < 0 || Index >= Options.Length || Options[Index] == null) return "";
+			return Options[Index].StartsWith("~") ? Language.Get(Options[Index].Substring(1)) : Options[Index];
+		}
+
+		/// <summary>
+		/// The price of the chosen prints; the promotion takes PromotionPercent off.
+		/// </summary>
+		internal static double GetTotal(bool HasPromotion)
+		{
+			double Sum = 0;
+			foreach (PrintChoice Choice in MyChosen) Sum += Choice.Size.Price * Choice.Copies;
+			return HasPromotion ? Sum * (100 - PromotionPercent) / 100.0 : Sum;
+		}
+	}
+
+	internal class PrintChoice
+	{
+		public string Filename;
+		public PrintSize Size;
+		public int Copies;
 	}
 }

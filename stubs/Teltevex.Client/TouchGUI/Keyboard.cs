@@ -30,7 +30,7 @@ namespace Teltevex.Client.TouchGUI
 			foreach (string Row in Rows)
 			{
 				ArrayList Keys = new ArrayList();
-				foreach (char C in Row) Keys.Add(AddKey(C.ToString(), C.ToString()));
+				foreach (char C in Row) Keys.Add(AddKey((C == ' ') ? Language.Get("KeySpace") : C.ToString(), C.ToString()));
 				MyRows.Add(Keys);
 			}
 			ArrayList Last = new ArrayList();
@@ -65,13 +65,15 @@ namespace Teltevex.Client.TouchGUI
 				foreach (DictionaryEntry Entry in MyKeys)
 				{
 					string Value = (string)Entry.Value;
-					if (Value.Length == 1) ((Button)Entry.Key).Text = MyShift ? Value.ToUpper() : Value;
+					if (Value.Length == 1 && Value != " ") ((Button)Entry.Key).Text = MyShift ? Value.ToUpper() : Value;
 				}
 				return;
 			}
 			if (Send.Length == 1 && MyShift) Send = Send.ToUpper();
-			// SendKeys reads these characters as commands unless they are in braces.
-			if (Send.Length == 1 && "+^%~(){}[]".IndexOf(Send) >= 0) Send = "{" + Send + "}";
+			// SendKeys under Mono types the unshifted key of a symbol, and "{+}" not at all: the
+			// keys' shifted symbols go as Shift ("+") and the key under them on a US layout.
+			int Shifted = "@_+".IndexOf(Send);
+			if (Send.Length == 1 && Shifted >= 0) Send = "+" + "2-="[Shifted];
 			Client.Key.Send(Send);
 		}
 

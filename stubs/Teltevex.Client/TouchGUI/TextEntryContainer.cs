@@ -79,6 +79,15 @@ namespace Teltevex.Client.TouchGUI
 			}
 		}
 
+		/// <summary>
+		/// The screen hands its focus on to the text box, where the keys belong.
+		/// </summary>
+		protected override void OnGotFocus(EventArgs e)
+		{
+			base.OnGotFocus(e);
+			MyBox.Focus();
+		}
+
 		protected override void OnResize(EventArgs e)
 		{
 			int M = Style.DefaultMargin;
