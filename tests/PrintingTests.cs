@@ -116,6 +116,17 @@ namespace Teltevex.PhotosLive.Tests
 		}
 
 		[Fact]
+		public void OnScreenKeysTypeIntoTheDetails()
+		{
+			Kit.Call(Form, "ShowPhotoMenu", MenuTypes.UserName);
+			foreach (string Send in new string[] { "a", "Shift", "b", "Shift", "@", "_" })
+			{
+				foreach (DictionaryEntry Key in Kit.Field<Hashtable>(Screen<Keyboard>("MyKeyboard"), "MyKeys")) if ((string)Key.Value == Send) Kit.Tap((RenderControl)Key.Key);
+			}
+			Assert.True(Kit.Pump(3000, () => Screen<TextEntryContainer>("MyUserName").Value == "aB@_"));
+		}
+
+		[Fact]
 		public void EachChosenSizeWithOptionsIsAskedInTurn()
 		{
 			PrintSize Book = new PrintSize() { Name = "Book", Type = IPrintSizeType.SocialBook, Time = "2 days", Options = new string[] { "Red", "Blue" } };

@@ -115,6 +115,7 @@ namespace Teltevex.Photo.Library
 		/// </summary>
 		public void Start(string[] Options, string Name, string Phone, string EMail, string Address, string Town, string PostalCode, bool HasPromotion)
 		{
+			Update();
 			string Folder = OrderFolder;
 			XmlDocument Doc = NewOrder(Name, Phone, EMail, Address, Town, PostalCode, PrinterSettings.GetTotal(HasPromotion));
 			if (HasPromotion) Doc.DocumentElement.SetAttribute("promotion", PrinterSettings.PromotionPercent + "%");
@@ -207,8 +208,9 @@ namespace Teltevex.Photo.Library
 						if ((Photo.Width > Photo.Height) != (R.Width > R.Height)) Photo.RotateFlip(RotateFlipType.Rotate90FlipNone);
 						Teltevex.Client.GUI.Art.DrawImageInMiddle(e.Graphics, Photo, new Rectangle(R.Left, R.Top + Caption, R.Width, R.Height - Caption), 0);
 					}
-					// Above the photo: Mono's printing drops text lower than 8.4 inches down the page.
-					e.Graphics.DrawString(Page[1], F, Brushes.Black, new RectangleF(R.Left, R.Top, R.Width, Caption), Teltevex.Client.GUI.Art.SCFormat);
+					// Above the photo, in the whole page: Mono's printing drops text that is lower than
+					// 8.4 inches down the page or in a tight box.
+					e.Graphics.DrawString(Page[1], F, Brushes.Black, R, Teltevex.Client.GUI.Art.SCFormat);
 				}
 			}
 			e.HasMorePages = MyNextPage < MyPages.Count;
