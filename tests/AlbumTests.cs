@@ -178,5 +178,74 @@ namespace Teltevex.PhotosLive.Tests
 			}
 			AlbumSettings.ClearLayouts(true);
 		}
+
+		/// <summary>
+		/// Six photos, a type, a priced cover, a full theme, Done, Continue, two copies, the details,
+		/// no promotion or PDF copy, Print: a PDF of the album's pages in the order folder, back at
+		/// the title.
+		/// </summary>
+		[Fact]
+		public void AlbumOrderPrintsThePagesToAPdf()
+		{
+			string Folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+			string Receipts = PrinterSettings.ReceiptPrinter;
+			int Type = PrinterSettings.Type;
+			PrinterSettings.ReceiptPrinter = "none";
+			PrinterSettings.Type = 3;
+			Directory.CreateDirectory(Folder);
+			Images.Clear();
+			for (int i = 0; i < 6; i++)
+			{
+				using (Bitmap B = new Bitmap(40, 30))
+				{
+					using (Graphics G = Graphics.FromImage(B)) G.Clear(Color.FromArgb(255, i * 40, 0));
+					B.Save(Path.Combine(Folder, i + ".png"));
+				}
+				Images.Add(Path.Combine(Folder, i + ".png"), "");
+			}
+			AlbumSettings.ClearLayouts(true);
+			PrintMedia.LastAlbum = null;
+			using (PhotosLiveForm Form = new PhotosLiveForm())
+			{
+				Form.Show();
+				Kit.Call(Form, "MyChoice_OnSelected", 0);
+				Kit.Tap((Button)Kit.Field<ArrayList>(Kit.Field(Form, "MyAlbumTypes"), "MyButtons")[0]);
+				Kit.Tap((Button)Kit.Field<ArrayList>(Kit.Field(Form, "MyAlbumCovers"), "MyButtons")[1]);
+				Kit.Tap((Button)Kit.Field<ArrayList>(Kit.Field(Form, "MyThemeOptions"), "MyTiles")[0]);
+				AlbumEditor Edit = Kit.Field<AlbumEditor>(Form, "MyAlbumEditor");
+				Assert.Same(Edit, Kit.Field(Form, "MyCurrentMenu"));
+				Assert.Equal(Images.Get(0).Filename, ((LayoutPhoto)Edit.CurrentPage.Photos[0]).Filename);
+				Kit.Tap(Kit.Field<Button>(Edit, "MyDone"));
+				Kit.Tap(Kit.Field<Button>(Kit.Field(Form, "MyAlbumPreview"), "MyDone"));
+				Kit.Tap(Kit.Field<Button>(Kit.Field(Form, "MyPrintCopies"), "MyMore"));
+				Kit.Tap(Kit.Field<Button>(Kit.Field(Form, "MyPrintCopies"), "MyContinue"));
+				foreach (string Entry in new string[] { "MyUserName", "MyUserPhone", "MyUserEMail", "MyUserAddressFirstLine", "MyUserAddressTown", "MyUserAddressPostalCode", "MyPromotionCode" })
+				{
+					Assert.Same(Kit.Field(Form, Entry), Kit.Field(Form, "MyCurrentMenu"));
+					Kit.Field<TextEntryContainer>(Form, Entry).Value = (Entry == "MyPromotionCode") ? "" : "Ann";
+					Kit.Tap(Kit.Field<Button>(Kit.Field(Form, Entry), "MyContinue"));
+				}
+				Kit.Tap(Kit.Field<Button>(Kit.Field(Form, "MyAlbumSavePDFChoice"), "MyNo"));
+				Kit.Tap(Kit.Field<Button>(Kit.Field(Form, "MyPrintAlbumAgreement"), "Continue"));
+				Assert.True(Kit.Pump(20000, () => Kit.Field(Form, "MyCurrentMenu") == Kit.Field(Form, "MyAttract")));
+				string Order = Path.GetDirectoryName(PrintMedia.LastAlbum);
+				Assert.Equal(Path.Combine(AppSettings.ContentFolder + "Orders", Kit.Field<PrintMedia>(Form, "MyPrintMedia").OrderId), Order);
+				Assert.Equal(3, PdfSharp.Pdf.IO.PdfReader.Open(PrintMedia.LastAlbum, PdfSharp.Pdf.IO.PdfDocumentOpenMode.Import).PageCount);
+				XmlDocument Doc = new XmlDocument();
+				Doc.Load(Path.Combine(Order, "Order.xml"));
+				Assert.Equal("2", ((XmlElement)Doc.SelectSingleNode("//Album")).GetAttribute("copies"));
+				Assert.Equal("48.98", Doc.DocumentElement.GetAttribute("total"));
+				using (Bitmap Page = new Bitmap(Path.Combine(Order, "Page1.jpg")))
+				{
+					Assert.True(Page.GetPixel(Page.Width / 2, Page.Height / 3).R > 200);
+				}
+				Directory.Delete(Order, true);
+			}
+			PrinterSettings.ReceiptPrinter = Receipts;
+			PrinterSettings.Type = Type;
+			Images.Clear();
+			Directory.Delete(Folder, true);
+			AlbumSettings.ClearLayouts(true);
+		}
 	}
 }
