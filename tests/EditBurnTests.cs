@@ -25,9 +25,7 @@ namespace Teltevex.PhotosLive.Tests
 			PrinterSettings.ReceiptPrinter = "none";
 			Images.Clear();
 			PhotoClient.Start();
-			MyForm = new PhotosLiveForm();
-			MyForm.Show();
-			Kit.Pump();
+			MyForm = Kit.Open();
 		}
 
 		public void Dispose()

@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Teltevex.Client.TouchGUI;
@@ -40,6 +41,31 @@ namespace Teltevex.PhotosLive.Tests
 				}
 			}
 			throw new MissingMethodException(Name);
+		}
+
+		/// <summary>
+		/// Makes the form as Program does and shows it. The library's static events keep every
+		/// form that subscribed, so a form is taken off them once it is disposed.
+		/// </summary>
+		public static PhotosLiveForm Open()
+		{
+			PhotosLiveForm Form = new PhotosLiveForm();
+			Form.Disposed += delegate
+			{
+				foreach (Type T in typeof(Teltevex.Client.Key).Assembly.GetTypes().Concat(typeof(Teltevex.Photo.Library.Images).Assembly.GetTypes()))
+				{
+					foreach (FieldInfo F in T.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static))
+					{
+						Delegate Event = F.GetValue(null) as Delegate;
+						if (Event == null) continue;
+						foreach (Delegate Listener in Event.GetInvocationList()) if (Listener.Target == Form) Event = Delegate.Remove(Event, Listener);
+						F.SetValue(null, Event);
+					}
+				}
+			};
+			Form.Show();
+			Pump();
+			return Form;
 		}
 
 		/// <summary>

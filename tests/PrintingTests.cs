@@ -17,7 +17,7 @@ namespace Teltevex.PhotosLive.Tests
 	/// </summary>
 	public class PrintingTests : IDisposable
 	{
-		PhotosLiveForm Form = new PhotosLiveForm();
+		PhotosLiveForm Form = Kit.Open();
 		string Folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 		string[] Saved = { PrinterSettings.ReceiptPrinter, PrinterSettings.DirectPrintPin };
 
@@ -32,8 +32,6 @@ namespace Teltevex.PhotosLive.Tests
 				Images.Add(Path.Combine(Folder, i + ".png"), "");
 			}
 			PrinterSettings.ReceiptPrinter = "none";
-			Form.Show();
-			Kit.Pump();
 		}
 
 		public void Dispose()

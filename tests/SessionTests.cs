@@ -32,10 +32,8 @@ namespace Teltevex.PhotosLive.Tests
 			PrinterSettings.AllowPrintPhotos = AllowPrintPhotos;
 			try
 			{
-				using (PhotosLiveForm Form = new PhotosLiveForm())
+				using (PhotosLiveForm Form = Kit.Open())
 				{
-					Form.Show();
-					Kit.Pump();
 					Attract Title = Kit.Field<Attract>(Form, "MyAttract");
 					Kit.Tap(Title, Title.Width / 2, Title.Height / 2);
 					Assert.Same(Kit.Field(Form, "MyInsertMedia"), Kit.Field(Form, "MyCurrentMenu"));
@@ -86,10 +84,8 @@ namespace Teltevex.PhotosLive.Tests
 		[InlineData(false, "Title", "Title", "MyAttract")]
 		public void BackShowsThePreviousScreenOrEnds(bool IsAlbum, string Before, string After, string Screen)
 		{
-			using (PhotosLiveForm Form = new PhotosLiveForm())
+			using (PhotosLiveForm Form = Kit.Open())
 			{
-				Form.Show();
-				Kit.Pump();
 				typeof(PhotosLiveForm).GetField("IsAlbum", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Form, IsAlbum);
 				ArrayList History = Kit.Field<ArrayList>(Form, "MyHistory");
 				History.Clear();

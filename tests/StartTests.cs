@@ -11,10 +11,8 @@ namespace Teltevex.PhotosLive.Tests
 		public void TitleShowsFirstAndATapAsksForMedia()
 		{
 			PhotoClient.Start();
-			using (PhotosLiveForm Form = new PhotosLiveForm())
+			using (PhotosLiveForm Form = Kit.Open())
 			{
-				Form.Show();
-				Kit.Pump();
 				Attract Title = Kit.Field<Attract>(Form, "MyAttract");
 				Assert.Same(Title, Kit.Field(Form, "MyCurrentMenu"));
 				Assert.True(Title.Visible);

@@ -56,24 +56,8 @@ namespace Teltevex.Photo.Library
 				if (IsVideo(Filename)) MyVideos.Add(Image);
 				else MyPhotos.Add(Image);
 			}
-			foreach (VEmpty Listener in Listeners(OnUpdate)) Listener();
+			if (OnUpdate != null) OnUpdate();
 			return Image;
-		}
-
-		/// <summary>
-		/// The event's listeners less those on a closed form: a closed form stays subscribed to
-		/// the static events but cannot be invoked from another thread any more.
-		/// </summary>
-		internal static ArrayList Listeners(Delegate Event)
-		{
-			ArrayList List = new ArrayList();
-			if (Event == null) return List;
-			foreach (Delegate Listener in Event.GetInvocationList())
-			{
-				System.Windows.Forms.Control Target = Listener.Target as System.Windows.Forms.Control;
-				if ((Target == null) || !Target.IsDisposed) List.Add(Listener);
-			}
-			return List;
 		}
 
 		public static PhotoImage Get(int Index)

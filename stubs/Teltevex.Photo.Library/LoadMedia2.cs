@@ -65,7 +65,7 @@ namespace Teltevex.Photo.Library
 				Total = Found;
 				MyStopped = true;
 			}
-			foreach (VEmpty Listener in Images.Listeners(OnCounted)) Listener();
+			if (OnCounted != null) OnCounted();
 		}
 
 		/// <summary>

@@ -72,7 +72,7 @@ namespace Teltevex.Photo.Library.Bluetooth
 					string Sender = (Folder == Root) ? "" : Path.GetFileName(Folder);
 					try
 					{
-						foreach (NewPhotoHandler Handler in Images.Listeners(MyHandlers)) Handler(File, Sender);
+						if (MyHandlers != null) MyHandlers(File, Sender);
 					}
 					catch (Exception Error)
 					{
