@@ -961,7 +961,7 @@ namespace Teltevex.PhotosLive
         MyAlbumSavePDFName.Value = Path.GetFileNameWithoutExtension(Value);
         FastZip Zipper = new FastZip();
         string SysTemp = Path.GetTempPath();
-        string TempFolder = SysTemp+"LoadAlbum\\";
+        string TempFolder = SysTemp+"LoadAlbum"+Path.DirectorySeparatorChar;
         if (Directory.Exists(TempFolder))
         {
           Directory.Delete(TempFolder, true);
@@ -1290,7 +1290,7 @@ namespace Teltevex.PhotosLive
 
     private void MyAlbumSavePDFName_OnComplete(object Sender)
     {
-      MyAlbumSavePDFCheck.Refresh(MyAlbumSaveName.Value);
+      MyAlbumSavePDFCheck.Refresh(MyAlbumSavePDFName.Value);
       ShowAlbumMenu(MenuTypes.SaveAlbumPDFCheck);
     }
 
@@ -1550,7 +1550,7 @@ namespace Teltevex.PhotosLive
     {
       if ((HasSavePDF)&&File.Exists(PrintMedia.LastAlbum))
       {
-        MyAlbumSavePDF.Refresh(MyAlbumSaveName.Value, PrintMedia.LastAlbum);
+        MyAlbumSavePDF.Refresh(MyAlbumSavePDFName.Value, PrintMedia.LastAlbum);
         ShowAlbumMenu(MenuTypes.SaveAlbumPDF);
       }
       else

@@ -128,14 +128,21 @@ namespace Teltevex.Photo.Library
 			Invalidate();
 		}
 
+		/// <summary>
+		/// Onto the first inserted drive that takes it.
+		/// </summary>
 		public bool SaveToDrive(string Name, string CoverName)
 		{
+			foreach (string Drive in DriveMonitor.GetInsertedDrives())
+			{
+				if (AlbumFile.Save(CurrentLayout, CoverName, Drive, Name)) return true;
+			}
 			return false;
 		}
 
 		public bool SaveToHardDrive(string Name, string CoverName)
 		{
-			return false;
+			return AlbumFile.Save(CurrentLayout, CoverName, AppSettings.ContentFolder + "Saved Albums", Name);
 		}
 
 		protected override void Turned()
