@@ -57,9 +57,8 @@ namespace Teltevex.PhotosLive.Tests
 			AlbumSettings.ClearLayouts(true);
 			try
 			{
-				using (PhotosLiveForm Form = new PhotosLiveForm())
+				using (PhotosLiveForm Form = Kit.Open())
 				{
-					Form.Show();
 					Album Type = AlbumSettings.GetAlbum(0);
 					Kit.Call(Form, "MyChoice_OnSelected", 0);
 					Kit.Call(Form, "MyAlbumTypes_OnSelected", 0);
@@ -141,9 +140,8 @@ namespace Teltevex.PhotosLive.Tests
 			Reg.Write("AlbumCounter", "7");
 			try
 			{
-				using (PhotosLiveForm Form = new PhotosLiveForm())
+				using (PhotosLiveForm Form = Kit.Open())
 				{
-					Form.Show();
 					Kit.Field<TextEntryContainer>(Form, "MyAlbumSavePDFName").Value = Name;
 					Kit.Call(Form, "MyAlbumSavePDFChoice_OnYes", Form);
 					Kit.Call(Form, "StartSavePDF");

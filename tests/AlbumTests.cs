@@ -90,8 +90,7 @@ namespace Teltevex.PhotosLive.Tests
 		static PhotosLiveForm Editor(int Type, int Theme)
 		{
 			AlbumSettings.ClearLayouts(true);
-			PhotosLiveForm Form = new PhotosLiveForm();
-			Form.Show();
+			PhotosLiveForm Form = Kit.Open();
 			Kit.Call(Form, "MyChoice_OnSelected", 0);
 			Kit.Call(Form, "MyAlbumTypes_OnSelected", Type);
 			Kit.Call(Form, "MyAlbumCovers_OnSelected", AlbumSettings.GetAlbum(Type).Covers[0]);

@@ -5,25 +5,29 @@ namespace Teltevex.Client
 {
 	public class Reg
 	{
-		const string MyKey = @"Software\Teltevex\PhotosLive";
+		/// <summary>
+		/// One key for the program's life, so every read sees the last write at once.
+		/// </summary>
+		static RegistryKey MyKey = Registry.CurrentUser.CreateSubKey(@"Software\Teltevex\PhotosLive");
 
 		/// <summary>
 		/// Returns null when the value was never written.
 		/// </summary>
 		public static string Read(string Name)
 		{
-			using (RegistryKey Key = Registry.CurrentUser.CreateSubKey(MyKey))
+			lock (MyKey)
 			{
-				object Value = Key.GetValue(Name);
+				object Value = MyKey.GetValue(Name);
 				return (Value == null) ? null : Value.ToString();
 			}
 		}
 
 		public static void Write(string Name, string Value)
 		{
-			using (RegistryKey Key = Registry.CurrentUser.CreateSubKey(MyKey))
+			lock (MyKey)
 			{
-				Key.SetValue(Name, Value);
+				MyKey.SetValue(Name, Value);
+				MyKey.Flush();
 			}
 		}
 	}
