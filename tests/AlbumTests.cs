@@ -204,9 +204,8 @@ namespace Teltevex.PhotosLive.Tests
 			}
 			AlbumSettings.ClearLayouts(true);
 			PrintMedia.LastAlbum = null;
-			using (PhotosLiveForm Form = new PhotosLiveForm())
+			using (PhotosLiveForm Form = Kit.Open())
 			{
-				Form.Show();
 				Kit.Call(Form, "MyChoice_OnSelected", 0);
 				Kit.Tap((Button)Kit.Field<ArrayList>(Kit.Field(Form, "MyAlbumTypes"), "MyButtons")[0]);
 				Kit.Tap((Button)Kit.Field<ArrayList>(Kit.Field(Form, "MyAlbumCovers"), "MyButtons")[1]);
