@@ -173,7 +173,7 @@ namespace Teltevex.PhotosLive
                     return false;
                 }
 
-                string eNewName = eDrive + Path.DirectorySeparatorChar + SourceName + ".pdf";
+                string eNewName = eDrive + "\\" + SourceName + ".pdf";
 
                 // The counter only moves for a new file name. Overwriting an existing album is not
                 // counted again.

@@ -961,7 +961,7 @@ namespace Teltevex.PhotosLive
         MyAlbumSavePDFName.Value = Path.GetFileNameWithoutExtension(Value);
         FastZip Zipper = new FastZip();
         string SysTemp = Path.GetTempPath();
-        string TempFolder = SysTemp+"LoadAlbum"+Path.DirectorySeparatorChar;
+        string TempFolder = SysTemp+"LoadAlbum\\";
         if (Directory.Exists(TempFolder))
         {
           Directory.Delete(TempFolder, true);
@@ -1442,7 +1442,7 @@ namespace Teltevex.PhotosLive
 
 		private void MyAlbumEditor_OnChangeAlbumCover(object Sender)
 		{
-			MyChangeAlbumCover.LoadCoverGroups(AlbumSettings.GetAlbum(MySelectedAlbum));
+			MyChangeAlbumCover.LoadCoverGroups(MyThemeOptions.Album);
 			ShowAlbumMenu(MenuTypes.ChangeAlbumCover);
 		}
 
