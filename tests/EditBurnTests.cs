@@ -94,8 +94,8 @@ namespace Teltevex.PhotosLive.Tests
 
 			LoadMedia2.Letter = MyFolder;
 			Kit.Call(MyForm, "TSLoadMedia");
-			Assert.False(File.Exists(Edit));
 			Kit.Pump(3000, () => LoadMedia2.Stopped);
+			Assert.False(File.Exists(Edit));
 		}
 
 		[Fact]
@@ -105,6 +105,7 @@ namespace Teltevex.PhotosLive.Tests
 			LayoutPhoto Slot = new LayoutPhoto();
 			Slot.Filename = Photo;
 			typeof(PhotosLiveForm).GetField("IsAlbum", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(MyForm, true);
+			Kit.Call(MyForm, "ShowAlbumMenu", MenuTypes.AlbumEditor);
 			Kit.Call(MyForm, "MyAlbumEditor_OnLayoutPhotoEdit", Slot);
 			Kit.Call(MyForm, "MyImageEditor_OnFrameChoice", (object)null);
 			Kit.Call(MyForm, "MyFrameChoice_OnComplete", Frame.All[0]);

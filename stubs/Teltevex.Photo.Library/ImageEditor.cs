@@ -105,14 +105,11 @@ namespace Teltevex.Photo.Library
 		}
 
 		/// <summary>
-		/// Loading a session's photos starts here: the frames are read again and the edited copies
-		/// of the last session are removed, so none shows up for a new photo of the same path.
+		/// Loading a session's photos starts here: the frames are read again.
 		/// </summary>
 		public void UpdateTemplates()
 		{
 			Frame.Load();
-			string Edits = Path.GetDirectoryName(PrinterSettings.GetEditFile(""));
-			if (Directory.Exists(Edits)) Directory.Delete(Edits, true);
 		}
 
 		/// <summary>

@@ -80,6 +80,10 @@ namespace Teltevex.Photo.Library
 			get { lock (MyPhotos) return MyVideos.Count; }
 		}
 
+		/// <summary>
+		/// Ends the session's photos: the prints chosen from them and their edited copies go too,
+		/// so none shows up for the next customer's photo of the same path.
+		/// </summary>
 		public static void Clear()
 		{
 			lock (MyPhotos)
@@ -88,6 +92,9 @@ namespace Teltevex.Photo.Library
 				MyVideos.Clear();
 			}
 			Copies = 1;
+			PrinterSettings.IClearCopies();
+			string Edits = Path.GetDirectoryName(PrinterSettings.GetEditFile(""));
+			if (Directory.Exists(Edits)) Directory.Delete(Edits, true);
 		}
 
 		/// <summary>
