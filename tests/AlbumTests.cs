@@ -53,7 +53,7 @@ namespace Teltevex.PhotosLive.Tests
 		[InlineData(19.99, 4.5, 2, false, false, "$48.98", "$4.50 each\r\n20 x 20 cm")]
 		[InlineData(-1, 4.5, 2, false, false, "Price to follow", "Square album (Classic) Price to follow")]
 		[InlineData(-1, 0, 1, false, true, "Price to follow", "Save your album as a PDF $1.50")]
-		[InlineData(19.99, 4.5, 2, true, true, "$45.43", "2 copies")]
+		[InlineData(19.99, 4.5, 2, true, true, "$45.43", "Copies: 2")]
 		public void AgreementShowsTheOrderAndItsTotal(double AlbumPrice, double CoverPrice, int Copies, bool Promotion, bool SavePDF, string Total, string Line)
 		{
 			int Percent = PrinterSettings.PromotionPercent;

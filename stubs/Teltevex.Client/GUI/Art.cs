@@ -51,12 +51,27 @@ namespace Teltevex.Client.GUI
 			DrawText(g, Text, Size, B, R, MyMiddleFormat);
 		}
 
+		/// <summary>
+		/// Text that does not fit is drawn smaller, so no word is broken and no line is cut.
+		/// </summary>
 		static void DrawText(Graphics g, string Text, float Size, Brush B, Rectangle R, StringFormat Format)
 		{
 			if (String.IsNullOrEmpty(Text) || Size < 1 || R.Width <= 0 || R.Height <= 0) return;
-			using (Font F = Style.GetFont(Size))
+			bool Wrap = (Format.FormatFlags & StringFormatFlags.NoWrap) == 0;
+			for (int Try = 0; ; Try++)
 			{
-				g.DrawString(Text, F, B, R, Format);
+				using (Font F = Style.GetFont(Size))
+				{
+					float Widest = 0;
+					foreach (string Word in Wrap ? Text.Split(' ', '\n') : new string[] { Text }) Widest = Math.Max(Widest, g.MeasureString(Word, F).Width);
+					float Scale = Math.Min(R.Width / Math.Max(Widest, 1), R.Height / Math.Max(g.MeasureString(Text, F, Wrap ? R.Width : 100000, Format).Height, 1));
+					if (Scale >= 1 || Try == 5 || Size * Scale < 4)
+					{
+						g.DrawString(Text, F, B, R, Format);
+						return;
+					}
+					Size *= Scale * 0.95f;
+				}
 			}
 		}
 
