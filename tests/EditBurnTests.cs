@@ -94,7 +94,7 @@ namespace Teltevex.PhotosLive.Tests
 
 			LoadMedia2.Letter = MyFolder;
 			Kit.Call(MyForm, "TSLoadMedia");
-			Kit.Pump(3000, () => LoadMedia2.Stopped);
+			Assert.True(Kit.Pump(5000, () => Kit.Field(MyForm, "MyCurrentMenu") == Kit.Field(MyForm, "MyChoice")));
 			Assert.False(File.Exists(Edit));
 		}
 
