@@ -77,6 +77,7 @@ namespace Teltevex.PhotosLive
         {
             if (User.IsLoggedIn)
             {
+                SendReports();
             }
         }
 

@@ -2018,7 +2018,7 @@ namespace Teltevex.PhotosLive
 
 		private void Style_OnStyleChanged(object Sender)
 		{
-			Invalidate();
+			Invalidate(true);
 		}
 
 		public override void OnCorrectPin()
@@ -2041,7 +2041,7 @@ namespace Teltevex.PhotosLive
 			{
 				case "Quit":
           LoadMedia2.Stop(true);
-					break;
+					return;
 				case "Auto Update":
 					AutoUpdate.Checked = !AutoUpdate.Checked;
 					AppSettings.AutoUpdate = AutoUpdate.Checked;

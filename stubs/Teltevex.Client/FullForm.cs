@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
 using Teltevex.Client.TouchGUI;
 
@@ -15,6 +16,7 @@ namespace Teltevex.Client
 		Control MyGhost;
 		LoginMenu MyPinPad = new LoginMenu();
 		ArrayList MyTaps = new ArrayList();
+		static Cursor MyBlank = Blank();
 
 		public FullForm(string Title, Icon NewIcon, bool HideCursor, Display NewDisplay)
 		{
@@ -60,6 +62,19 @@ namespace Teltevex.Client
 			if (Show && !MyCursorShown) Cursor.Show();
 			if (!Show && MyCursorShown) Cursor.Hide();
 			MyCursorShown = Show;
+			// Cursor.Hide does nothing under Mono/X11, so the form also takes a blank pointer.
+			Cursor = Show ? Cursors.Default : MyBlank;
+		}
+
+		/// <summary>
+		/// A 32x32 one-bit .cur file whose mask is all transparent.
+		/// </summary>
+		static Cursor Blank()
+		{
+			byte[] Data = new byte[326];
+			new byte[] { 0, 0, 2, 0, 1, 0, 32, 32, 2, 0, 0, 0, 0, 0, 48, 1, 0, 0, 22, 0, 0, 0, 40, 0, 0, 0, 32, 0, 0, 0, 64, 0, 0, 0, 1, 0, 1 }.CopyTo(Data, 0);
+			for (int i = 198; i < Data.Length; i++) Data[i] = 255;
+			return new Cursor(new MemoryStream(Data));
 		}
 
 		/// <summary>

@@ -55,7 +55,7 @@ namespace Teltevex.Client.GUI
 		void AddButton(string Text, Image Picture, MenuItem Item, int Place, int W, int H)
 		{
 			System.Windows.Forms.Button B = new System.Windows.Forms.Button();
-			B.Text = Text;
+			B.Text = (Item != null && Item.Checked) ? "\u2713 " + Text : Text;
 			B.Image = Picture;
 			B.ImageAlign = ContentAlignment.TopCenter;
 			B.TextAlign = ContentAlignment.BottomCenter;

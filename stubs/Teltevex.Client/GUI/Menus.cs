@@ -28,7 +28,7 @@ namespace Teltevex.Client.GUI.Menus
 		}
 
 		/// <summary>
-		/// A checked entry has a frame around its icon.
+		/// A checked entry shows a tick in place of its icon; an entry with a submenu shows an arrow.
 		/// </summary>
 		protected override void OnDrawItem(DrawItemEventArgs e)
 		{
@@ -36,14 +36,18 @@ namespace Teltevex.Client.GUI.Menus
 			e.Graphics.FillRectangle(Selected ? SystemBrushes.Highlight : SystemBrushes.Menu, e.Bounds);
 			Brush Ink = Selected ? SystemBrushes.HighlightText : SystemBrushes.MenuText;
 			Rectangle Icon = new Rectangle(e.Bounds.Left + 4, e.Bounds.Top + 4, e.Bounds.Height - 8, e.Bounds.Height - 8);
-			if (Picture != null) e.Graphics.DrawImage(Picture, Icon);
-			if (Checked) e.Graphics.DrawRectangle(Pens.Black, Icon);
+			if (Checked)
+			{
+				e.Graphics.FillRectangle(Brushes.White, Icon);
+				using (Pen Tick = new Pen(Color.Black, 3)) e.Graphics.DrawLines(Tick, new Point[] { new Point(Icon.Left + 3, Icon.Top + Icon.Height / 2), new Point(Icon.Left + Icon.Width / 2 - 1, Icon.Bottom - 3), new Point(Icon.Right - 2, Icon.Top + 3) });
+			}
+			else if (Picture != null) e.Graphics.DrawImage(Picture, Icon);
 			using (StringFormat Format = new StringFormat() { LineAlignment = StringAlignment.Center })
 			{
 				Rectangle R = new Rectangle(e.Bounds.Left + e.Bounds.Height + 4, e.Bounds.Top, e.Bounds.Width - e.Bounds.Height - 8, e.Bounds.Height);
 				e.Graphics.DrawString(Text, SystemInformation.MenuFont, Ink, R, Format);
 				Format.Alignment = StringAlignment.Far;
-				e.Graphics.DrawString(MyShortcutText, SystemInformation.MenuFont, Ink, R, Format);
+				e.Graphics.DrawString(MenuItems.Count > 0 ? "\u25B6" : MyShortcutText, SystemInformation.MenuFont, Ink, R, Format);
 			}
 		}
 	}
