@@ -121,6 +121,7 @@ namespace Teltevex.PhotosLive
 			MyCDBurnAgreement.OnComplete += new SimpleEventHandler(MyCDBurnAgreement_OnComplete);
 			MyBurner.OnComplete += new SimpleEventHandler(MyBurner_OnComplete);
 			// Timer for Attract
+			MyViewImages.MouseDown += new MouseEventHandler(Timeout_MouseDown);
 			MyChooseImages.MouseDown += new MouseEventHandler(Timeout_MouseDown);
 			MyPreviewImages.MouseDown += new MouseEventHandler(Timeout_MouseDown);
 			MyChooseBurn.MouseDown += new MouseEventHandler(Timeout_MouseDown);
@@ -316,7 +317,7 @@ namespace Teltevex.PhotosLive
 				bool KeepGoing = false;
 				do
 				{
-					KeepGoing = (((MenuTypes)MyHistory[MyHistory.Count - 1]) == MenuTypes.ViewImages);
+					KeepGoing = (((MenuTypes)MyHistory[MyHistory.Count - 1]) != MenuTypes.ViewImages);
 					MyHistory.RemoveAt(MyHistory.Count - 1);
 				} while(KeepGoing);
 				ShowPhotoMenu(MenuTypes.ViewImages);
