@@ -57,9 +57,8 @@ namespace Teltevex.PhotosLive.Tests
 			EventHandler Idle = null;
 			try
 			{
-				using (PhotosLiveForm Form = new PhotosLiveForm())
+				using (PhotosLiveForm Form = Kit.Open())
 				{
-					Form.Show();
 					Idle = OnDialog<PrinterSettingsForm>(delegate(Form Dialog)
 					{
 						Named(Dialog, Language.Get("SettingCurrencySymbol"), 1).Text = "£";
@@ -85,9 +84,8 @@ namespace Teltevex.PhotosLive.Tests
 		[InlineData("4321", false)]
 		public void ThreeTapsAndThePinOpenThePanelWhoseQuitCloses(string Pin, bool Quits)
 		{
-			using (PhotosLiveForm Form = new PhotosLiveForm())
+			using (PhotosLiveForm Form = Kit.Open())
 			{
-				Form.Show();
 				for (int i = 0; i < 3; i++) Kit.Tap(Form, Form.Width / 2, 5);
 				RenderControl[] Keys = Kit.Field<RenderControl[]>(Kit.Field(Form, "MyPinPad"), "MyKeys");
 				foreach (char Digit in Pin) Kit.Tap(Keys[Digit == '0' ? 10 : Digit - '1']);
@@ -103,9 +101,8 @@ namespace Teltevex.PhotosLive.Tests
 		[InlineData(false)]
 		public void KeyboardAndMenuFollowTheirSettings(bool On)
 		{
-			using (PhotosLiveForm Form = new PhotosLiveForm())
+			using (PhotosLiveForm Form = Kit.Open())
 			{
-				Form.Show();
 				try
 				{
 					AppSettings.TouchKeyboard = On;
@@ -128,9 +125,8 @@ namespace Teltevex.PhotosLive.Tests
 		{
 			string Service = AppSettings.ContentFolder + "Service" + Path.DirectorySeparatorChar;
 			if (Directory.Exists(Service)) Directory.Delete(Service, true);
-			using (PhotosLiveForm Form = new PhotosLiveForm())
+			using (PhotosLiveForm Form = Kit.Open())
 			{
-				Form.Show();
 				Kit.Tap(Kit.Field<Control>(Form, "MyAttract"), 10, 300);
 				PhotoClient.Start();
 				Assert.Contains("value=\"InsertMedia\"", Report(Service, 1));
