@@ -28,7 +28,7 @@ namespace Teltevex.Client.TouchGUI
 		protected override void OnMouseUp(MouseEventArgs e)
 		{
 			base.OnMouseUp(e);
-			if (OnStart != null) OnStart(this);
+			if (OnStart != null && e.Button == MouseButtons.Left) OnStart(this);
 		}
 	}
 }
