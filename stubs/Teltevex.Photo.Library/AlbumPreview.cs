@@ -24,18 +24,13 @@ namespace Teltevex.Photo.Library
 		/// Draws the pages as they print: no empty slots or text outlines.
 		/// </summary>
 		protected bool MyPrint = true;
-		protected Button MyDone = new Button();
+		protected Button MyDone = new Button(Language.Get("Continue"), Symbols.OK, true);
 		Button MyPrevious = new Button();
 		Button MyNext = new Button();
 
 		public AlbumPreview()
 		{
 			Text = Language.Get("AlbumPreviewTitle");
-			MyDone.Text = Language.Get("Continue");
-			MyDone.Symbol = Symbols.OK;
-			MyDone.ButtonAlignment = ButtonAlignments.Bottom;
-			MyDone.Offset = 30;
-			MyDone.Highlight = true;
 			MyPrevious.Symbol = Symbols.ArrowLeft;
 			MyNext.Symbol = Symbols.ArrowRight;
 			MyDone.OnClick += new SimpleEventHandler(MyDone_OnClick);

@@ -12,7 +12,7 @@ namespace Teltevex.Photo.Library
 		public event SimpleEventHandler OnComplete;
 		Button MyLess = new Button();
 		Button MyMore = new Button();
-		Button MyContinue = new Button();
+		Button MyContinue = new Button(Language.Get("Continue"), Symbols.OK, true);
 		HelpText MyCount = new HelpText();
 
 		public PrintCopies()
@@ -20,11 +20,6 @@ namespace Teltevex.Photo.Library
 			Text = Language.Get("PrintCopiesTitle");
 			MyLess.Text = "-";
 			MyMore.Text = "+";
-			MyContinue.Text = Language.Get("Continue");
-			MyContinue.Symbol = Symbols.OK;
-			MyContinue.ButtonAlignment = ButtonAlignments.Bottom;
-			MyContinue.Offset = 30;
-			MyContinue.Highlight = true;
 			MyLess.OnClick += new SimpleEventHandler(MyLess_OnClick);
 			MyMore.OnClick += new SimpleEventHandler(MyMore_OnClick);
 			MyContinue.OnClick += new SimpleEventHandler(MyContinue_OnClick);

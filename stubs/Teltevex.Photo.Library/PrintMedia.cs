@@ -197,6 +197,10 @@ namespace Teltevex.Photo.Library
 		{
 			string[] Page = (string[])MyPages[MyNextPage++];
 			Rectangle R = e.MarginBounds;
+			// Mono's printer places text in points, so the page is drawn in points scaled to
+			// hundredths of an inch, where text, lines and pictures land alike.
+			e.Graphics.PageUnit = GraphicsUnit.Point;
+			e.Graphics.ScaleTransform(0.72f, 0.72f);
 			using (Font F = new Font(FontFamily.GenericSansSerif, 12))
 			{
 				if (Page[0] == null) e.Graphics.DrawString(Page[1], F, Brushes.Black, R);
@@ -208,8 +212,7 @@ namespace Teltevex.Photo.Library
 						if ((Photo.Width > Photo.Height) != (R.Width > R.Height)) Photo.RotateFlip(RotateFlipType.Rotate90FlipNone);
 						Teltevex.Client.GUI.Art.DrawImageInMiddle(e.Graphics, Photo, new Rectangle(R.Left, R.Top + Caption, R.Width, R.Height - Caption), 0);
 					}
-					// Above the photo, in the whole page: Mono's printing drops text that is lower than
-					// 8.4 inches down the page or in a tight box.
+					// The caption goes above the photo, across the page.
 					e.Graphics.DrawString(Page[1], F, Brushes.Black, R, Teltevex.Client.GUI.Art.SCFormat);
 				}
 			}

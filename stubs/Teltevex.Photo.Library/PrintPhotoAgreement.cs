@@ -18,16 +18,11 @@ namespace Teltevex.Photo.Library
 		/// </summary>
 		public bool HasPromotion;
 
-		Button MyAgree = new Button();
+		Button MyAgree = new Button(Language.Get("PrintAgreementComplete"), Symbols.OK, true);
 
 		public PrintPhotoAgreement()
 		{
 			Text = Language.Get("PrintAgreementTitle");
-			MyAgree.Text = Language.Get("PrintAgreementComplete");
-			MyAgree.Symbol = Symbols.OK;
-			MyAgree.ButtonAlignment = ButtonAlignments.Bottom;
-			MyAgree.Offset = 30;
-			MyAgree.Highlight = true;
 			MyAgree.OnClick += new SimpleEventHandler(MyAgree_OnClick);
 			AddRenderControl(MyAgree);
 		}

@@ -73,8 +73,8 @@ namespace Teltevex.Photo.Library
 		public event SimpleEventHandler OnMoreBlank;
 		public event SimpleEventHandler OnMoreFull;
 		public Album Album;
-		Button MyMoreFull = new Button();
-		Button MyMoreBlank = new Button();
+		Button MyMoreFull = new Button(Language.Get("ThemeMore"), Symbols.ArrowRight, false);
+		Button MyMoreBlank = new Button(Language.Get("ThemeMore"), Symbols.ArrowRight, false);
 		HelpText MyFullText = new HelpText();
 		HelpText MyBlankText = new HelpText();
 
@@ -83,14 +83,8 @@ namespace Teltevex.Photo.Library
 			Text = Language.Get("ThemeOptionsTitle");
 			MyFullText.Text = Language.Get("ThemeFull");
 			MyBlankText.Text = Language.Get("ThemeBlank");
-			foreach (Button B in new Button[] { MyMoreFull, MyMoreBlank })
-			{
-				B.Text = Language.Get("ThemeMore");
-				B.Symbol = Symbols.ArrowRight;
-				B.ButtonAlignment = ButtonAlignments.Bottom;
-				B.Offset = 30;
-				AddRenderControl(B);
-			}
+			AddRenderControl(MyMoreFull);
+			AddRenderControl(MyMoreBlank);
 			MyMoreFull.OnClick += new SimpleEventHandler(MyMoreFull_OnClick);
 			MyMoreBlank.OnClick += new SimpleEventHandler(MyMoreBlank_OnClick);
 			AddRenderControl(MyFullText);

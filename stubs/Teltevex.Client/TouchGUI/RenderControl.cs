@@ -80,6 +80,22 @@ namespace Teltevex.Client.TouchGUI
 		public bool Highlight;
 		public int Index;
 
+		public Button()
+		{
+		}
+
+		/// <summary>
+		/// A big button: the symbol above, the text in the lower third.
+		/// </summary>
+		public Button(string Text, Symbols Symbol, bool Highlight)
+		{
+			this.Text = Text;
+			this.Symbol = Symbol;
+			this.Highlight = Highlight;
+			ButtonAlignment = ButtonAlignments.Bottom;
+			Offset = 30;
+		}
+
 		public override void Render(Graphics Canvas)
 		{
 			Rectangle R = new Rectangle(0, 0, Width - 1, Height - 1);

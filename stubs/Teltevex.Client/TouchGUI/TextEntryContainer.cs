@@ -16,18 +16,13 @@ namespace Teltevex.Client.TouchGUI
 
 		TextBox MyBox = new TextBox();
 		HelpText MyHelp = new HelpText();
-		Button MyContinue = new Button();
+		Button MyContinue = new Button(Language.Get("Continue"), GUI.Symbols.OK, true);
 		string MyHelpText = "";
 
 		public TextEntryContainer()
 		{
 			MyBox.KeyDown += new KeyEventHandler(MyBox_KeyDown);
 			Controls.Add(MyBox);
-			MyContinue.Text = Language.Get("Continue");
-			MyContinue.Symbol = GUI.Symbols.OK;
-			MyContinue.ButtonAlignment = ButtonAlignments.Bottom;
-			MyContinue.Offset = 30;
-			MyContinue.Highlight = true;
 			MyContinue.OnClick += new SimpleEventHandler(MyContinue_OnClick);
 			AddRenderControl(MyHelp);
 			AddRenderControl(MyContinue);

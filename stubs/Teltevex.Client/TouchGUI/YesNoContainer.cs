@@ -9,24 +9,15 @@ namespace Teltevex.Client.TouchGUI
 		public event SimpleEventHandler OnYes;
 		public event SimpleEventHandler OnNo;
 
-		Button MyYes = new Button();
-		Button MyNo = new Button();
+		Button MyYes = new Button(Language.Get("Yes"), GUI.Symbols.OK, true);
+		Button MyNo = new Button(Language.Get("No"), GUI.Symbols.Cross, false);
 		HelpText MyQuestion = new HelpText();
 
 		public YesNoContainer(string TitleKey, string QuestionKey)
 		{
 			Text = Language.Get(TitleKey);
 			MyQuestion.Text = Language.Get(QuestionKey);
-			MyYes.Text = Language.Get("Yes");
-			MyYes.Symbol = GUI.Symbols.OK;
-			MyYes.ButtonAlignment = ButtonAlignments.Bottom;
-			MyYes.Offset = 30;
-			MyYes.Highlight = true;
 			MyYes.OnClick += new SimpleEventHandler(MyYes_OnClick);
-			MyNo.Text = Language.Get("No");
-			MyNo.Symbol = GUI.Symbols.Cross;
-			MyNo.ButtonAlignment = ButtonAlignments.Bottom;
-			MyNo.Offset = 30;
 			MyNo.OnClick += new SimpleEventHandler(MyNo_OnClick);
 			AddRenderControl(MyQuestion);
 			AddRenderControl(MyYes);
