@@ -56,7 +56,12 @@ namespace Teltevex.Client.User
 			}
 			string Folder = UserClient.Folder + "Reports" + Path.DirectorySeparatorChar;
 			Directory.CreateDirectory(Folder);
-			Doc.Save(Folder + DateTime.Now.ToString("yyyyMMdd-HHmmss-fff") + ".xml");
+			lock (MyCounts)
+			{
+				// Written beside the folder and then moved in, so a report is never read half written.
+				Doc.Save(UserClient.Folder + "Report.tmp");
+				File.Move(UserClient.Folder + "Report.tmp", Folder + DateTime.Now.ToString("yyyyMMdd-HHmmss-fff") + ".xml");
+			}
 		}
 	}
 }
