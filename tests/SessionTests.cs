@@ -98,5 +98,26 @@ namespace Teltevex.PhotosLive.Tests
 				Assert.True(Kit.Field<Control>(Form, Screen).Visible);
 			}
 		}
+
+		/// <summary>
+		/// Exit answered Yes over the photo list clears the photos whose thumbnails lie under the
+		/// box, and the session ends on the title with the form still open.
+		/// </summary>
+		[Fact]
+		public void ExitOverThePhotoListEndsOnTheTitle()
+		{
+			using (PhotosLiveForm Form = Kit.Open())
+			{
+				for (int i = 0; i < 5; i++) Images.Add(Path.Combine(Path.GetTempPath(), "exit" + i + ".jpg"), "");
+				Kit.Call(Form, "MyChoice_OnSelected", 1);
+				Kit.Pump();
+				Kit.Tap(Kit.Field<RenderControl>(Kit.Field(Form, "MyToolbar"), "MyExit"));
+				Kit.Tap(Kit.Field<RenderControl>(Kit.Field(Form, "MyConfirmExit"), "MyYes"));
+				Kit.Pump();
+				Assert.True(Form.Visible);
+				Assert.Same(Kit.Field(Form, "MyAttract"), Kit.Field(Form, "MyCurrentMenu"));
+				Assert.Equal(0, Images.Count);
+			}
+		}
 	}
 }

@@ -35,12 +35,14 @@ namespace Teltevex.Photo.Library
 		int MyPage;
 
 		/// <summary>
-		/// A photo of the list; Index is its place in Images. An edited copy is shown where one exists.
+		/// A photo of the list; Index is its place in Images. An edited copy is shown where one exists;
+		/// nothing is drawn once the photo has left Images.
 		/// </summary>
 		class Thumb : Button
 		{
 			public override void Render(Graphics Canvas)
 			{
+				if (Index >= Images.Count) return;
 				base.Render(Canvas);
 				string File = Images.Get(Index).Filename;
 				if (System.IO.File.Exists(PrinterSettings.GetEditFile(File))) File = PrinterSettings.GetEditFile(File);
