@@ -900,6 +900,7 @@ namespace Teltevex.PhotosLive
 		private void MyBadCode_OnNo(object Sender)
 		{
 			HideGhost();
+			HasPromotion = false;
 			// The PDF offer appears only for albums, when PDF saving is allowed and the printer
 			// type is 3.
 			if ((IsAlbum)&&(PrinterSettings.AllowSaveAlbumPDF)&&(PrinterSettings.Type==3))

@@ -150,15 +150,24 @@ namespace Teltevex.PhotosLive.Tests
 			}
 		}
 
+		/// <summary>
+		/// Earlier is a code given before Back from the agreement; a wrong code declined after it
+		/// leaves no discount.
+		/// </summary>
 		[Theory]
-		[InlineData("", false, "$2.50")]
-		[InlineData("wrong", true, "$2.50")]
-		[InlineData(" Summer ", false, "$2.25")]
-		public void APromotionCodeIsCheckedBeforeTheAgreement(string Code, bool Bad, string Total)
+		[InlineData(null, "", false, "$2.50")]
+		[InlineData("summer", "wrong", true, "$2.50")]
+		[InlineData(null, " Summer ", false, "$2.25")]
+		public void APromotionCodeIsCheckedBeforeTheAgreement(string Earlier, string Code, bool Bad, string Total)
 		{
 			Choose(0, 0, 2);
 			Choose(1, 1, 1);
 			Kit.Call(Form, "MyUserAddressPostalCode_OnComplete", (object)null);
+			if (Earlier != null)
+			{
+				Type("MyPromotionCode", Earlier);
+				Tap(Screen<object>("MyToolbar"), "MyBack");
+			}
 			Type("MyPromotionCode", Code);
 			Control BadCode = Screen<Control>("MyBadCode");
 			Assert.Equal(Bad, BadCode.Parent == Form);

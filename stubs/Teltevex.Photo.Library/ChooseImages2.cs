@@ -79,8 +79,8 @@ namespace Teltevex.Photo.Library
 		}
 
 		/// <summary>
-		/// Lists the photos of the folder (all photos when it is null); Reset goes back to the
-		/// first page and size but keeps the prints chosen.
+		/// Lists the photos of the folder (all photos when it is null) and the sizes at their
+		/// current prices; Reset goes back to the first page and size but keeps the prints chosen.
 		/// </summary>
 		public void Refresh(bool Reset, string Folder)
 		{
@@ -88,11 +88,16 @@ namespace Teltevex.Photo.Library
 			{
 				foreach (PrintSize Size in PrinterSettings.PrintSizes)
 				{
-					Button B = AddButton(Size.GetName() + " " + PrintMedia.Money(Size.Price), Symbols.None);
+					Button B = AddButton("", Symbols.None);
 					B.Index = MySizeButtons.Count;
 					MySizeButtons.Add(B);
 				}
 				OnResize(null);
+			}
+			foreach (Button B in MySizeButtons)
+			{
+				PrintSize Size = (PrintSize)PrinterSettings.PrintSizes[B.Index];
+				B.Text = Size.GetName() + " " + PrintMedia.Money(Size.Price);
 			}
 			MyPhotos.Clear();
 			for (int i = 0; i < Images.Count; i++)

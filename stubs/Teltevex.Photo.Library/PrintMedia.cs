@@ -149,15 +149,14 @@ namespace Teltevex.Photo.Library
 		}
 
 		/// <summary>
-		/// Prints a receipt carrying the order and gives the PIN worked out from the order id;
-		/// Print puts the PIN on the receipt too.
+		/// Gives the PIN worked out from the order id; Print prints a receipt carrying the order and
+		/// the PIN.
 		/// </summary>
 		public string PinReceipt(string[] Options, string Name, string Phone, bool Print)
 		{
 			int Pin = 0;
 			foreach (char C in OrderId) Pin = (Pin * 31 + C) % 10000;
-			string Text = GetReceipt(Name, Phone, GetOrderText(Options, false));
-			PrintReceipt(Print ? Text + "\n" + Language.Get("ReceiptPin", Pin.ToString("0000")) : Text);
+			if (Print) PrintReceipt(GetReceipt(Name, Phone, GetOrderText(Options, false)) + "\n" + Language.Get("ReceiptPin", Pin.ToString("0000")));
 			return Pin.ToString("0000");
 		}
 
@@ -198,8 +197,10 @@ namespace Teltevex.Photo.Library
 			string[] Page = (string[])MyPages[MyNextPage++];
 			Rectangle R = e.MarginBounds;
 			// Mono's printer places text in points, so the page is drawn in points scaled to
-			// hundredths of an inch, where text, lines and pictures land alike.
+			// hundredths of an inch, where text, lines and pictures land alike. Mono hands every
+			// page the same Graphics, so the scale is set afresh rather than added to the last.
 			e.Graphics.PageUnit = GraphicsUnit.Point;
+			e.Graphics.ResetTransform();
 			e.Graphics.ScaleTransform(0.72f, 0.72f);
 			using (Font F = new Font(FontFamily.GenericSansSerif, 12))
 			{

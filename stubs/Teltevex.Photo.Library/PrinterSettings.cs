@@ -252,13 +252,13 @@ namespace Teltevex.Photo.Library
 		}
 
 		/// <summary>
-		/// The price of the chosen prints; the promotion takes PromotionPercent off.
+		/// The price of the chosen prints; the promotion takes PromotionPercent off, rounded to cents.
 		/// </summary>
 		internal static double GetTotal(bool HasPromotion)
 		{
 			double Sum = 0;
 			foreach (PrintChoice Choice in MyChosen) Sum += Choice.Size.Price * Choice.Copies;
-			return HasPromotion ? Sum * (100 - PromotionPercent) / 100.0 : Sum;
+			return HasPromotion ? Math.Round(Sum * (100 - PromotionPercent) / 100.0, 2, MidpointRounding.AwayFromZero) : Sum;
 		}
 	}
 
