@@ -370,8 +370,8 @@ namespace Teltevex.PhotosLive
 		}
 
 		/// <summary>
-		/// The receipt and its PIN are produced before the PIN screen appears, so CalcPin is
-		/// already set when the user types.
+		/// The PIN is worked out before the PIN screen appears, so CalcPin is already set when
+		/// the user types; the receipt prints after the photos.
 		/// </summary>
 		private void TSPrintPin()
 		{
