@@ -175,15 +175,17 @@ namespace Teltevex.PhotosLive
 
                 string eNewName = eDrive + "\\" + SourceName + ".pdf";
 
-                // The counter only moves for a new file name. Overwriting an existing album is not
-                // counted again.
-                if (!File.Exists(eNewName))
-                {
-                    SetNextAlbumName();
-                }
+                // The counter only moves for a new file name, once it is copied. Overwriting an
+                // existing album is not counted again.
+                bool eIsNew = !File.Exists(eNewName);
 
                 // The true argument overwrites any file with the same name.
                 File.Copy(MyPDF, eNewName, true);
+
+                if (eIsNew)
+                {
+                    SetNextAlbumName();
+                }
 
                 return true;
             }

@@ -57,13 +57,14 @@ namespace Teltevex.PhotosLive
 
 				for( int i = 0; i < Exts.Length; i++ )
 				{
-					// GetFiles matches one pattern per call, so a file matching more than one
-					// pattern can be listed more than once.
+					// GetFiles matches one pattern per call, and "*.tif" also matches ".tiff" files,
+					// so a file already listed is not added again.
 					MyBackgrounds = Directory.GetFiles( AppSettings.ContentFolder + "Backgrounds" + Path.DirectorySeparatorChar, Exts[i] );
 
 					// Add each item to the Arraylist
 					for( int i2 = 0; i2 < MyBackgrounds.Length; i2++ )
-						Al.Add( MyBackgrounds[i2] );
+						if( !Al.Contains( MyBackgrounds[i2] ) )
+							Al.Add( MyBackgrounds[i2] );
 				}
 			}
 
@@ -325,6 +326,9 @@ namespace Teltevex.PhotosLive
 					// The "+ 1" counts the "No Image" cell. For example, 20 files give 21 cells;
 					// at 9 cells per page that is 3 pages.
 					Pages = (int)Math.Ceiling( ((float)(MyBackgrounds.Length + 1) / (float)(VisibleItems)) );
+					// A page left over from a layout with more pages moves to the new last page.
+					if( Page >= Pages )
+						Page = Pages - 1;
 					Next.Visible = true;
 					Previous.Visible = true;
 					Paging = true;

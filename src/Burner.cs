@@ -180,10 +180,10 @@ namespace Teltevex.PhotosLive
 		}
 		private void Run()
 		{
-			int Size = Images.GetBurnSize();
-			// Disc count is the burn size divided by 660, rounded up, so 1500 gives 3 discs and 0
-			// gives none. The receipt is charged on this count, not on the discs actually written.
-			CDs = (int)Math.Ceiling((float)Size / 660);
+			// Discs are counted as the loop below fills them, 660 MB each in order, so three files of
+			// 400 MB give 3 discs and none gives none. The receipt is charged on this count, not on
+			// the discs actually written.
+			CDs = Images.GetBurnCDs(660);
 			MyHelp.Text = Language.Get("CDBurnWait");
 			Invalidate();
 			Console.WriteLine("Burn Media");
@@ -315,7 +315,8 @@ namespace Teltevex.PhotosLive
 					} while ((Count < (Images.Count + Images.CountVideos)) && (MB < 660));
 
 					Console.WriteLine("Photos added");
-					// If nothing was added, nothing is recorded and this disc is passed over.
+					// If nothing was added, nothing is recorded and the burn fails without a receipt:
+					// a file larger than a disc would stop every later disc too.
 					if (MB > 0)
 					{
 						Console.WriteLine("Record disk");
@@ -346,6 +347,12 @@ namespace Teltevex.PhotosLive
 						MyProgress.Percent = 100;
 						Invalidate();
 						Thread.Sleep(1000);
+					}
+					else
+					{
+						cd.Dispose();
+						Complete(Language.Get("CDBurnFailed"));
+						return;
 					}
 
 				}

@@ -973,6 +973,7 @@ namespace Teltevex.PhotosLive
         AlbumDoc.Load(TempFolder+"Album.xml");
         Layout LoadedLayout = new Layout(AlbumDoc.DocumentElement, TempFolder);
         MyThemeOptions.Album = LoadedLayout.LoadedAlbum;
+				MySelectedCover = null;
 				MyAlbumEditor.Cover = null;
 				if (AlbumDoc.DocumentElement.Attributes["cover"]!=null)
 				{

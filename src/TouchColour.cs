@@ -21,13 +21,14 @@ namespace Teltevex.PhotosLive
 			{
 				this.MyColour = value;
 				// The brush is rebuilt on every set so Render always fills with the current
-				// colour.
+				// colour; the old one is let go.
+				this.MyBrush.Dispose();
 				this.MyBrush = new SolidBrush(this.MyColour);
 				this.Invalidate();
 			}
 		}
 
-		private Brush MyBrush = Brushes.White;
+		private Brush MyBrush = new SolidBrush(Color.White);
 
 		public override void Render(Graphics Canvas)
 		{
@@ -49,6 +50,7 @@ namespace Teltevex.PhotosLive
 			{
 				Canvas.DrawPath(Pens.Black, Path);
 			}
+			Path.Dispose();
 		}
 	}
 }

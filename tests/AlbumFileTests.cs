@@ -30,8 +30,9 @@ namespace Teltevex.PhotosLive.Tests
 		}
 
 		/// <summary>
-		/// Saved on the kiosk (no drive), then on a drive; the next session finds it among the
-		/// drive's nested albums and the editor shows it as it was.
+		/// Saved on the kiosk (no drive, no cover yet), then on a drive; the next session finds it
+		/// among the drive's nested albums and the editor shows it as it was. The kiosk's copy then
+		/// loads with no cover.
 		/// </summary>
 		[Fact]
 		public void SavedAlbumLoadsBackAsItWas()
@@ -62,7 +63,7 @@ namespace Teltevex.PhotosLive.Tests
 					Album Type = AlbumSettings.GetAlbum(0);
 					Kit.Call(Form, "MyChoice_OnSelected", 0);
 					Kit.Call(Form, "MyAlbumTypes_OnSelected", 0);
-					Kit.Call(Form, "MyAlbumCovers_OnSelected", Type.Covers[2]);
+					Kit.Call(Form, "MyAlbumCovers_OnSelected", (object)null);
 					Kit.Call(Form, "MyThemeOptions_OnSelected", Type.Layouts[1], true);
 					AlbumEditor Edit = Kit.Field<AlbumEditor>(Form, "MyAlbumEditor");
 					LayoutPage Page = (LayoutPage)Edit.CurrentLayout.Pages[0];
@@ -87,6 +88,8 @@ namespace Teltevex.PhotosLive.Tests
 					Assert.True(Kit.Pump(3000, () => Continue.Visible));
 					Assert.True(File.Exists(Kiosk));
 					Kit.Tap(Continue);
+					Kit.Call(Form, "MyAlbumEditor_OnChangeAlbumCover", Edit);
+					Kit.Call(Form, "MyChangeAlbumCover_OnSelected", Type.Covers[2]);
 					Directory.Move(Stick, Inserted);
 					Kit.Call(Form, "MyAlbumEditor_OnSave", Edit);
 					Kit.Call(Form, "MyAlbumSaveName_OnComplete", Form);
@@ -106,6 +109,9 @@ namespace Teltevex.PhotosLive.Tests
 					Assert.Same(Edit, Kit.Field(Form, "MyCurrentMenu"));
 					Assert.Equal(Before, Describe(Edit.CurrentLayout));
 					Assert.Equal("Leather", Edit.Cover.Name);
+					Kit.Call(Form, "MyAlbumLoading_OnSelected", Kiosk);
+					Assert.Null(Edit.Cover);
+					Assert.Null(Kit.Field(Form, "MySelectedCover"));
 				}
 			}
 			finally

@@ -137,6 +137,30 @@ namespace Teltevex.PhotosLive.Tests
 			Assert.True(File.Exists(Path.Combine(MyDrive + "-ejected", "1", "old.txt")));
 		}
 
+		/// <summary>
+		/// A photo, a video of a whole disc and a small video take three discs, as the second does
+		/// not fit beside the first: the agreement says so and each goes on its own disc.
+		/// </summary>
+		[Fact]
+		public void WhatDoesNotFitBesideTheFilesBeforeItGoesOnTheNextDisc()
+		{
+			string Whole = Path.Combine(MyFolder, "b.mpg"), Small = Path.Combine(MyFolder, "c.mpg");
+			using (FileStream Video = File.Create(Whole)) Video.SetLength(660L * 1024 * 1024);
+			File.WriteAllText(Small, "clip");
+			Images.Add(NewPhoto("a.jpg"), "").Burn = true;
+			Images.Add(Whole, "").Burn = true;
+			Images.Add(Small, "").Burn = true;
+			Kit.Call(MyForm, "ShowPhotoMenu", MenuTypes.ViewImages);
+			Kit.Call(MyForm, "MyChooseBurn_OnComplete", (object)null);
+			object Agreement = Kit.Field(MyForm, "MyCDBurnAgreement");
+			Assert.Contains(Teltevex.Client.Language.Get("TotalCds", 3), Kit.Field<HelpText>(Agreement, "MyHelp").Text);
+			Tap(Agreement, "MyAgree");
+			Assert.True(Kit.Pump(30000, () => Kit.Field<ArrayList>(MyForm, "MyHistory").Count == 2));
+			Assert.True(File.Exists(Path.Combine(MyDrive + "-ejected", "1", "a.jpg")));
+			Assert.True(File.Exists(Path.Combine(MyDrive + "-ejected", "2", "b.mpg")));
+			Assert.True(File.Exists(Path.Combine(MyDrive, "c.mpg")));
+		}
+
 		[Fact]
 		public void BackDuringABurnStopsIt()
 		{
@@ -149,17 +173,21 @@ namespace Teltevex.PhotosLive.Tests
 			Assert.Empty(Directory.GetFiles(MyDrive));
 		}
 
-		[Fact]
-		public void WithoutARecorderTheBurnerSaysSo()
+		[Theory]
+		[InlineData("none", "CDBurnNotFound")]
+		[InlineData("CD", "CDBurnFailed")]
+		public void WithoutARecorderOrWithAVideoLargerThanADiscTheBurnerSaysSo(string Drive, string Message)
 		{
-			PrinterSettings.CDBurnDrive = Path.Combine(MyFolder, "none");
-			Images.Add(NewPhoto("a.jpg"), "").Burn = true;
+			PrinterSettings.CDBurnDrive = Path.Combine(MyFolder, Drive);
+			string Video = Path.Combine(MyFolder, "a.mpg");
+			using (FileStream Stream = File.Create(Video)) Stream.SetLength(661L * 1024 * 1024);
+			Images.Add(Video, "").Burn = true;
 			Burner Burner = new Burner();
 			bool Done = false;
 			Burner.OnComplete += delegate { Done = true; };
 			Burner.Start();
 			Assert.True(Kit.Pump(5000, () => Done));
-			Assert.Equal(Teltevex.Client.Language.Get("CDBurnNotFound"), Kit.Field<HelpText>(Burner, "MyHelp").Text);
+			Assert.Equal(Teltevex.Client.Language.Get(Message), Kit.Field<HelpText>(Burner, "MyHelp").Text);
 		}
 
 		[Theory]

@@ -23,11 +23,11 @@ namespace Teltevex.Photo.Library
 		}
 
 		/// <summary>
-		/// Discs are counted as the burner counts them: the size in MB over 660, rounded up.
+		/// Discs are counted as the burner counts them: 660 MB each, filled in order.
 		/// </summary>
 		public override void Refresh()
 		{
-			int CDs = (int)Math.Ceiling((float)Images.GetBurnSize() / 660);
+			int CDs = Images.GetBurnCDs(660);
 			double Price = PrinterSettings.CDBurnPrice;
 			string Cost = (Price > 0) ? Language.Get("CDBurnAgreementPrice", PrinterSettings.CurrencySymbol + Tools.ToMoney(Price), PrinterSettings.CurrencySymbol + Tools.ToMoney(Price * CDs)) : Language.Get("Free");
 			MyHelp.Text = Language.Get("TotalPhotos", Images.CountBurn) + "\n" + Language.Get("TotalCds", CDs) + "\n" + Cost + "\n\n" + Language.Get("CDBurnAgreementHelp");

@@ -115,12 +115,14 @@ namespace Teltevex.Photo.Library
 		}
 
 		/// <summary>
-		/// Megabytes of what is chosen for the CD, rounded up, counting an edited copy where one
-		/// exists.
+		/// Discs of DiscMB megabytes that what is chosen for the CD fills, in order, counting an
+		/// edited copy where one exists: a photo or video that would pass DiscMB, or comes after a
+		/// full disc, opens the next disc.
 		/// </summary>
-		public static int GetBurnSize()
+		public static int GetBurnCDs(float DiscMB)
 		{
-			double Bytes = 0;
+			int CDs = 0;
+			float MB = 0;
 			lock (MyPhotos)
 			{
 				ArrayList All = new ArrayList(MyPhotos);
@@ -129,10 +131,16 @@ namespace Teltevex.Photo.Library
 				{
 					if (!Image.Burn) continue;
 					string Edit = PrinterSettings.GetEditFile(Image.Filename);
-					Bytes += new FileInfo(File.Exists(Edit) ? Edit : Image.Filename).Length;
+					float Size = new FileInfo(File.Exists(Edit) ? Edit : Image.Filename).Length / 1024f / 1024f;
+					if (CDs == 0 || MB >= DiscMB || MB + Size > DiscMB)
+					{
+						CDs++;
+						MB = 0;
+					}
+					MB += Size;
 				}
 			}
-			return (int)Math.Ceiling(Bytes / 1024 / 1024);
+			return CDs;
 		}
 	}
 }
