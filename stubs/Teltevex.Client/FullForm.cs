@@ -147,6 +147,23 @@ namespace Teltevex.Client
 		}
 
 		/// <summary>
+		/// A dialog over the named static settings of Owner, with the cursor shown while it is open.
+		/// </summary>
+		void ShowSettings(string Title, Type Owner, params string[] Names)
+		{
+			using (SettingsForm Settings = new SettingsForm(Title))
+			{
+				foreach (string Name in Names)
+				{
+					Settings.AddSetting(Owner, Name, Language.Get("Setting" + Name));
+				}
+				ShowCursor(true);
+				Settings.ShowDialog(this);
+				UpdateCursor();
+			}
+		}
+
+		/// <summary>
 		/// The entries every kiosk has; a program's own entries are handled by its override.
 		/// </summary>
 		public virtual void OnMenuPress(object Sender, EventArgs e)
@@ -158,28 +175,10 @@ namespace Teltevex.Client
 					Close();
 					break;
 				case "Preferences":
-					using (SettingsForm Preferences = new SettingsForm(Entry))
-					{
-						foreach (string Name in new string[] { "Timeout", "TouchKeyboard", "MenuLock", "ConfirmExit", "OperatorPin" })
-						{
-							Preferences.AddSetting(typeof(AppSettings), Name, Language.Get("Setting" + Name));
-						}
-						ShowCursor(true);
-						Preferences.ShowDialog(this);
-						UpdateCursor();
-					}
+					ShowSettings(Entry, typeof(AppSettings), "Timeout", "TouchKeyboard", "MenuLock", "ConfirmExit", "OperatorPin");
 					break;
 				case "Styles":
-					using (SettingsForm Styles = new SettingsForm(Entry))
-					{
-						foreach (string Name in new string[] { "BackgroundColor", "MenuColor", "HighlightColor", "TextColor", "SymbolColor" })
-						{
-							Styles.AddSetting(typeof(Style), Name, Language.Get("Setting" + Name));
-						}
-						ShowCursor(true);
-						Styles.ShowDialog(this);
-						UpdateCursor();
-					}
+					ShowSettings(Entry, typeof(Style), "BackgroundColor", "MenuColor", "HighlightColor", "TextColor", "SymbolColor");
 					break;
 				case "About":
 				case "Help":
