@@ -11,9 +11,9 @@ if [ -n "$Missing" ]; then
 	DEBIAN_FRONTEND=noninteractive apt-get install -y -qq $Missing >/dev/null
 fi
 # The stand-in photo and receipt printer: pages land as PDF files in ~/PDF.
-pgrep -x cupsd >/dev/null || cupsd
-for i in 1 2 3 4 5; do lpstat -r >/dev/null 2>&1 && break; sleep 1; done
-lpstat -p PDF >/dev/null 2>&1 || lpadmin -p PDF -v cups-pdf:/ -m lsb/usr/cups-pdf/CUPS-PDF_opt.ppd -E
+# lpstat -r exits 0 whether or not the scheduler runs, so its words are read; one started at boot may still be coming up, or going.
+for i in $(seq 30); do lpstat -r 2>/dev/null | grep -qx "scheduler is running" && break; pgrep -x cupsd >/dev/null || cupsd; sleep 1; done
+for i in 1 2 3 4 5; do lpstat -p PDF >/dev/null 2>&1 || lpadmin -p PDF -v cups-pdf:/ -m lsb/usr/cups-pdf/CUPS-PDF_opt.ppd -E && break; sleep 1; done
 dotnet build tests/tests.csproj -nologo -v q
 Runner=$(ls -d ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48)/xunit.console.exe
 Screen=91
