@@ -7,10 +7,7 @@ namespace Teltevex.Client
 {
 	public enum PinpadPositions
 	{
-		Top,
-		Bottom,
-		Left,
-		Right
+		Top
 	}
 
 	public class AppSettings

@@ -117,20 +117,13 @@ namespace Teltevex.Client
 		}
 
 		/// <summary>
-		/// Three taps within two seconds in the strip (a tenth of the screen) on the side named by
-		/// AppSettings.PinpadPosition open the operator PIN pad.
+		/// Three taps within two seconds in the strip (a tenth of the screen) at the top, where
+		/// AppSettings.PinpadPosition puts it, open the operator PIN pad.
 		/// </summary>
 		void Child_MouseDown(object Sender, MouseEventArgs e)
 		{
 			Point P = PointToClient(((Control)Sender).PointToScreen(e.Location));
-			bool InStrip = false;
-			switch (AppSettings.PinpadPosition)
-			{
-				case PinpadPositions.Top: InStrip = P.Y < ClientSize.Height / 10; break;
-				case PinpadPositions.Bottom: InStrip = P.Y > ClientSize.Height * 9 / 10; break;
-				case PinpadPositions.Left: InStrip = P.X < ClientSize.Width / 10; break;
-				case PinpadPositions.Right: InStrip = P.X > ClientSize.Width * 9 / 10; break;
-			}
+			bool InStrip = P.Y < ClientSize.Height / 10;
 			if (!InStrip || MyGhost == MyPinPad)
 			{
 				MyTaps.Clear();

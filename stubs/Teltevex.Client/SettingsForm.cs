@@ -25,7 +25,6 @@ namespace Teltevex.Client
 			FormBorderStyle = FormBorderStyle.FixedDialog;
 			StartPosition = FormStartPosition.CenterParent;
 			AutoScroll = true;
-			ClientSize = new Size(560, 200);
 		}
 
 		/// <summary>

@@ -26,7 +26,7 @@ namespace Teltevex.Photo.Library
 		/// </summary>
 		public static string PriceText(double Price, string Unknown)
 		{
-			return (Price > 0) ? PrinterSettings.CurrencySymbol + Tools.ToMoney(Price) : Language.Get((Price == 0) ? "Free" : Unknown);
+			return (Price > 0) ? PrintMedia.Money(Price) : Language.Get((Price == 0) ? "Free" : Unknown);
 		}
 
 		/// <summary>

@@ -29,7 +29,7 @@ namespace Teltevex.Photo.Library
 		{
 			int CDs = Images.GetBurnCDs(660);
 			double Price = PrinterSettings.CDBurnPrice;
-			string Cost = (Price > 0) ? Language.Get("CDBurnAgreementPrice", PrinterSettings.CurrencySymbol + Tools.ToMoney(Price), PrinterSettings.CurrencySymbol + Tools.ToMoney(Price * CDs)) : Language.Get("Free");
+			string Cost = (Price > 0) ? Language.Get("CDBurnAgreementPrice", PrintMedia.Money(Price), PrintMedia.Money(Price * CDs)) : Language.Get("Free");
 			MyHelp.Text = Language.Get("TotalPhotos", Images.CountBurn) + "\n" + Language.Get("TotalCds", CDs) + "\n" + Cost + "\n\n" + Language.Get("CDBurnAgreementHelp");
 			base.Refresh();
 		}

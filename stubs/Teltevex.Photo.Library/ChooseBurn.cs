@@ -66,8 +66,7 @@ namespace Teltevex.Photo.Library
 				Tile.Visible = Tile.Index < Total;
 				if (!Tile.Visible) continue;
 				PhotoImage Photo = Item(Tile.Index);
-				string Edit = PrinterSettings.GetEditFile(Photo.Filename);
-				Tile.Filename = File.Exists(Edit) ? Edit : Photo.Filename;
+				Tile.Filename = PrintMedia.GetPrintFile(Photo.Filename);
 				Tile.Text = Images.IsVideo(Photo.Filename) ? Path.GetFileName(Photo.Filename) : "";
 				Tile.Highlight = Photo.Burn;
 			}

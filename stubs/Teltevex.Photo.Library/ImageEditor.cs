@@ -52,8 +52,7 @@ namespace Teltevex.Photo.Library
 		public void Refresh(int Index)
 		{
 			MyPhoto = Images.Get(Index);
-			string Edit = PrinterSettings.GetEditFile(MyPhoto.Filename);
-			Start(null, File.Exists(Edit) ? Edit : MyPhoto.Filename);
+			Start(null, PrintMedia.GetPrintFile(MyPhoto.Filename));
 		}
 
 		public void Refresh(LayoutPhoto Photo)

@@ -130,8 +130,7 @@ namespace Teltevex.Photo.Library
 				foreach (PhotoImage Image in All)
 				{
 					if (!Image.Burn) continue;
-					string Edit = PrinterSettings.GetEditFile(Image.Filename);
-					float Size = new FileInfo(File.Exists(Edit) ? Edit : Image.Filename).Length / 1024f / 1024f;
+					float Size = new FileInfo(PrintMedia.GetPrintFile(Image.Filename)).Length / 1024f / 1024f;
 					if (CDs == 0 || MB >= DiscMB || MB + Size > DiscMB)
 					{
 						CDs++;

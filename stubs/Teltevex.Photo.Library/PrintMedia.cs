@@ -91,13 +91,14 @@ namespace Teltevex.Photo.Library
 		/// <summary>
 		/// The order document with the customer; Write saves it in the order folder.
 		/// </summary>
-		internal XmlDocument NewOrder(string Name, string Phone, string EMail, string Address, string Town, string PostalCode, double Total)
+		internal XmlDocument NewOrder(string Name, string Phone, string EMail, string Address, string Town, string PostalCode, double Total, bool HasPromotion)
 		{
 			XmlDocument Doc = new XmlDocument();
 			XmlElement Order = (XmlElement)Doc.AppendChild(Doc.CreateElement("Order"));
 			Order.SetAttribute("id", OrderId);
 			Order.SetAttribute("date", DateTime.Now.ToString("s"));
 			Order.SetAttribute("total", Tools.ToMoney(Total));
+			if (HasPromotion) Order.SetAttribute("promotion", PrinterSettings.PromotionPercent + "%");
 			XmlElement Customer = (XmlElement)Order.AppendChild(Doc.CreateElement("Customer"));
 			string[] Names = { "name", Name, "phone", Phone, "email", EMail, "address", Address, "town", Town, "postcode", PostalCode };
 			for (int i = 0; i < Names.Length; i += 2) Customer.SetAttribute(Names[i], Names[i + 1] ?? "");
@@ -117,15 +118,15 @@ namespace Teltevex.Photo.Library
 		{
 			Update();
 			string Folder = OrderFolder;
-			XmlDocument Doc = NewOrder(Name, Phone, EMail, Address, Town, PostalCode, PrinterSettings.GetTotal(HasPromotion));
-			if (HasPromotion) Doc.DocumentElement.SetAttribute("promotion", PrinterSettings.PromotionPercent + "%");
+			XmlDocument Doc = NewOrder(Name, Phone, EMail, Address, Town, PostalCode, PrinterSettings.GetTotal(HasPromotion), HasPromotion);
 			ArrayList Pages = new ArrayList();
 			ArrayList Chosen = PrinterSettings.GetChosen();
 			for (int i = 0; i < Chosen.Count; i++)
 			{
 				PrintChoice Choice = (PrintChoice)Chosen[i];
-				string Copy = Path.Combine(Folder, (i + 1) + "-" + Path.GetFileName(GetPrintFile(Choice.Filename)));
-				File.Copy(GetPrintFile(Choice.Filename), Copy, true);
+				string Source = GetPrintFile(Choice.Filename);
+				string Copy = Path.Combine(Folder, (i + 1) + "-" + Path.GetFileName(Source));
+				File.Copy(Source, Copy, true);
 				string Option = PrinterSettings.GetOptionText(Options, Choice.Size);
 				XmlElement Print = (XmlElement)Doc.DocumentElement.AppendChild(Doc.CreateElement("Print"));
 				string[] Values = { "file", Path.GetFileName(Copy), "size", Choice.Size.GetName(), "copies", Choice.Copies.ToString(), "option", Option, "price", Tools.ToMoney(Choice.Size.Price) };

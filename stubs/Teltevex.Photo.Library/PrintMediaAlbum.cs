@@ -31,8 +31,7 @@ namespace Teltevex.Photo.Library
 			if (NewCover != null && NewCover.Price > 0 && Each >= 0) Each += NewCover.Price;
 			double Before = (Each < 0) ? -1 : Each * Copies + (HasSavePDF ? PrinterSettings.SaveAlbumPDFPrice : 0);
 			double Total = (HasPromotion && Each > 0) ? Before * (100 - PrinterSettings.PromotionPercent) / 100 : Before;
-			XmlDocument Doc = NewOrder(Name, Phone, EMail, Address, Town, PostalCode, Total);
-			if (HasPromotion) Doc.DocumentElement.SetAttribute("promotion", PrinterSettings.PromotionPercent + "%");
+			XmlDocument Doc = NewOrder(Name, Phone, EMail, Address, Town, PostalCode, Total, HasPromotion);
 			XmlElement Order = (XmlElement)Doc.DocumentElement.AppendChild(Doc.CreateElement("Album"));
 			string[] Values = { "album", NewAlbum.Name, "theme", NewLayout.ThemeName, "cover", (NewCover == null) ? "" : NewCover.Name, "copies", Copies.ToString(), "pages", NewLayout.Pages.Count.ToString(), "full", Full ? "true" : "false", "pdf", HasSavePDF ? "true" : "false" };
 			for (int v = 0; v < Values.Length; v += 2) Order.SetAttribute(Values[v], Values[v + 1]);

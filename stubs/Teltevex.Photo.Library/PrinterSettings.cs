@@ -23,13 +23,7 @@ namespace Teltevex.Photo.Library
 		public IPrintSizeType Type;
 		public string Time;
 		public string[] Options;
-		double MyPrice;
-
-		public double Price
-		{
-			get { return MyPrice; }
-			set { MyPrice = value; }
-		}
+		public double Price { get; set; }
 
 		public string GetName()
 		{

@@ -3,7 +3,6 @@
 using System;
 using System.Collections;
 using System.Drawing;
-using System.IO;
 using Teltevex.Client;
 using Teltevex.Client.GUI;
 using Teltevex.Client.GUI.ThreadSafe;
@@ -44,9 +43,7 @@ namespace Teltevex.Photo.Library
 			{
 				if (Index >= Images.Count) return;
 				base.Render(Canvas);
-				string File = Images.Get(Index).Filename;
-				if (System.IO.File.Exists(PrinterSettings.GetEditFile(File))) File = PrinterSettings.GetEditFile(File);
-				Art.DrawImageInMiddle(Canvas, ImageCache.GetImage(File, 256), new Rectangle(0, 0, Width, Height), Style.DefaultMargin / 2);
+				Art.DrawImageInMiddle(Canvas, ImageCache.GetImage(PrintMedia.GetPrintFile(Images.Get(Index).Filename), 256), new Rectangle(0, 0, Width, Height), Style.DefaultMargin / 2);
 			}
 		}
 

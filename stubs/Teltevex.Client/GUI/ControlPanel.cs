@@ -59,7 +59,7 @@ namespace Teltevex.Client.GUI
 			B.Image = Picture;
 			B.ImageAlign = ContentAlignment.TopCenter;
 			B.TextAlign = ContentAlignment.BottomCenter;
-			B.Font = new Font(FontFamily.GenericSansSerif, 16, GraphicsUnit.Pixel);
+			B.Font = TouchGUI.Style.GetFont(16);
 			B.Bounds = new Rectangle(10 + (Place % MyColumns) * W, 10 + (Place / MyColumns) * H, W - 10, H - 10);
 			B.Tag = Item;
 			B.Click += new EventHandler(B_Click);
