@@ -54,6 +54,7 @@ namespace Teltevex.PhotosLive.Tests
 			string Symbol = PrinterSettings.CurrencySymbol;
 			PrintSize Size = (PrintSize)PrinterSettings.PrintSizes[0];
 			double Price = Size.Price;
+			int Percent = PrinterSettings.PromotionPercent;
 			EventHandler Idle = null;
 			try
 			{
@@ -63,6 +64,7 @@ namespace Teltevex.PhotosLive.Tests
 					{
 						Named(Dialog, Language.Get("SettingCurrencySymbol"), 1).Text = "£";
 						Named(Dialog, Language.Get("SettingPrice", Size.GetName()), 1).Text = "0.65";
+						Named(Dialog, Language.Get("SettingPromotionPercent"), 1).Text = "99999999999";
 						Dialog.DialogResult = OK ? DialogResult.OK : DialogResult.Cancel;
 					});
 					Form.OnMenuPress(new MenuItem("Printer Settings"), EventArgs.Empty);
@@ -70,6 +72,7 @@ namespace Teltevex.PhotosLive.Tests
 				Reload();
 				Assert.Equal(OK ? "£" : Symbol, PrinterSettings.CurrencySymbol);
 				Assert.Equal(OK ? 0.65 : Price, ((PrintSize)PrinterSettings.PrintSizes[0]).Price);
+				Assert.Equal(Percent, PrinterSettings.PromotionPercent);
 			}
 			finally
 			{

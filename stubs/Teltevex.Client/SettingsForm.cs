@@ -95,9 +95,10 @@ namespace Teltevex.Client
 					else if (Old is Color) New = R.Editor.BackColor;
 					else
 					{
-						// A value that does not read as the setting's type leaves the setting as it was.
+						// A value that does not read as the setting's type, or is too large for it, leaves
+						// the setting as it was.
 						try { New = Convert.ChangeType(R.Editor.Text, R.Property.PropertyType); }
-						catch (FormatException) { }
+						catch (Exception) { }
 					}
 					if (!New.Equals(Old)) R.Property.SetValue(R.Target, New, null);
 				}
