@@ -122,7 +122,7 @@ namespace Teltevex.PhotosLive
 				string MyPureName = MyName;
 				if ( MyPureName != null )
 				{				
-					string MyPoosh = "";
+					string MyCleanName = "";
 
 					for ( int Count = 0; Count < MyPureName.Length; Count++ )
 					{
@@ -130,10 +130,10 @@ namespace Teltevex.PhotosLive
 							( MyPureName[ Count ] == '-' ) || 
 							( MyPureName[ Count ] == ' ' ) )							
 						{
-							MyPoosh = MyPoosh + MyPureName[ Count ];
+							MyCleanName = MyCleanName + MyPureName[ Count ];
 						}
 					}
-					MyPureName = MyPoosh.Trim();
+					MyPureName = MyCleanName.Trim();
 				}
 				if ( string.IsNullOrEmpty( MyPureName ) )
 				{
@@ -147,7 +147,7 @@ namespace Teltevex.PhotosLive
                     return false;
                 }
 
-				string MySmallDrive = null;
+				string MySaveDrive = null;
 				// Every drive with any free space overwrites the previous pick, so the last such
 				// drive in the list is the one tested.
 				for ( int Count = 0; Count < AvailableDrives.Length; Count++ )
@@ -156,17 +156,17 @@ namespace Teltevex.PhotosLive
 
 					if ( MyDrive.AvailableFreeSpace > 0 )
 					{
-						MySmallDrive = AvailableDrives[ Count ];
+						MySaveDrive = AvailableDrives[ Count ];
 					}
 				}
-				if ( MySmallDrive == null )
+				if ( MySaveDrive == null )
 				{
 					return false;					
 				}
 
 				// A GUID file name keeps the probe file from clashing with existing files on the
 				// drive.
-				string NewFileName = MySmallDrive + @"\" + Guid.NewGuid().ToString() + ".txt";
+				string NewFileName = MySaveDrive + @"\" + Guid.NewGuid().ToString() + ".txt";
 
 				Tools.Save( NewFileName, "Test" );
 				File.Delete( NewFileName );

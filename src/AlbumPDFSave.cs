@@ -35,9 +35,9 @@ namespace Teltevex.PhotosLive
 
             this.MyHelp.Text = Language.Get("AlbumSavingPDFWaitHelp");
 
-            this.TryAgain.Symbol = Teltevex.Client.GUI.Symbols.Return;
+            this.TryAgain.Symbol = Symbols.Return;
             this.TryAgain.Offset = 30;
-            this.TryAgain.ButtonAlignment = Teltevex.Client.TouchGUI.ButtonAlignments.Right;
+            this.TryAgain.ButtonAlignment = ButtonAlignments.Right;
             this.TryAgain.Text = Language.Get("AlbumSavingTryAgain");
             this.TryAgain.Highlight = true;
             this.TryAgain.OnClick += new SimpleEventHandler(TryAgain_OnClick);
@@ -66,9 +66,9 @@ namespace Teltevex.PhotosLive
 
             this.Invalidate();
 
-            ThreadStart ts = new ThreadStart(CheckSave);
-            Thread or = new Thread(ts);
-            or.Start();
+            ThreadStart MyThreadStart = new ThreadStart(CheckSave);
+            Thread MyThread = new Thread(MyThreadStart);
+            MyThread.Start();
         }
 
         private void CheckSave()
@@ -76,12 +76,12 @@ namespace Teltevex.PhotosLive
             // Marshals back to the UI thread, so Save and the control updates run there.
             if (this.InvokeRequired)
             {
-                this.Invoke(new ThreadSafe.VEmpty(CheckSave), new Object[] { });
+                this.Invoke(new ThreadSafe.VEmpty(CheckSave));
                 return;
             }
 
-            bool eSuccess = Save();
-            if (eSuccess)
+            bool Result = Save();
+            if (Result)
             {
                 this.MyHelp.Text = Language.Get("AlbumSavingPDFSuccessHelp");
 
@@ -105,17 +105,17 @@ namespace Teltevex.PhotosLive
         /// </summary>
         private void SetNextAlbumName()
         {
-            string e1 = Reg.Read("AlbumCounter");
-            int n1 = Tools.ToInt(e1);
+            string CurCount = Reg.Read("AlbumCounter");
+            int Count = Tools.ToInt(CurCount);
 
-            if (n1 == 0)
+            if (Count == 0)
             {
-                n1 = 1;
+                Count = 1;
             }
 
-            n1++;
+            Count++;
 
-            Reg.Write("AlbumCounter", n1.ToString());
+            Reg.Write("AlbumCounter", Count.ToString());
         }
 
         private bool Save()
@@ -126,7 +126,7 @@ namespace Teltevex.PhotosLive
 
                 if (SourceName != null)
                 {
-                    string eTemp = "";
+                    string PureName = "";
                     for (int i = 0; i < SourceName.Length; i++)
                     {
                         // Keeps only letters, digits, hyphens and spaces. For example, "Anna's
@@ -135,11 +135,11 @@ namespace Teltevex.PhotosLive
                             SourceName[i] == '-' ||
                             SourceName[i] == ' ')
                         {
-                            eTemp += SourceName[i];
+                            PureName += SourceName[i];
                         }
                     }
 
-                   SourceName = eTemp.Trim();
+                   SourceName = PureName.Trim();
                 }
 
                 // A name that is null or that cleans to nothing falls back to "MyAlbum".
@@ -148,41 +148,40 @@ namespace Teltevex.PhotosLive
                     SourceName = "MyAlbum";
                 }
 
-                string[] eLists = Teltevex.Photo.Library.DriveMonitor.GetInsertedDrives();
-                if ((eLists == null) || (eLists.Length == 0))
+                string[] AvailableDrives = Teltevex.Photo.Library.DriveMonitor.GetInsertedDrives();
+                if ((AvailableDrives == null) || (AvailableDrives.Length == 0))
                 {
                     return false;
                 }
 
-                string eDrive = null;
+                string SaveDrive = null;
                 // Every drive is checked, so the last listed drive with free space is the one
                 // used.
-                for (int i = 0; i < eLists.Length; i++)
+                for (int i = 0; i < AvailableDrives.Length; i++)
                 {
-                    DriveInfo eDi = new DriveInfo(eLists[i]);
-                    if (eDi.AvailableFreeSpace > 0)
+                    DriveInfo Drive = new DriveInfo(AvailableDrives[i]);
+                    if (Drive.AvailableFreeSpace > 0)
                     {
-                        eDrive = eLists[i];
+                        SaveDrive = AvailableDrives[i];
                     }
-                    continue;
                 }
 
 
-                if (eDrive == null)
+                if (SaveDrive == null)
                 {
                     return false;
                 }
 
-                string eNewName = eDrive + "\\" + SourceName + ".pdf";
+                string NewFileName = SaveDrive + "\\" + SourceName + ".pdf";
 
                 // The counter only moves for a new file name, once it is copied. Overwriting an
                 // existing album is not counted again.
-                bool eIsNew = !File.Exists(eNewName);
+                bool IsNew = !File.Exists(NewFileName);
 
                 // The true argument overwrites any file with the same name.
-                File.Copy(MyPDF, eNewName, true);
+                File.Copy(MyPDF, NewFileName, true);
 
-                if (eIsNew)
+                if (IsNew)
                 {
                     SetNextAlbumName();
                 }
@@ -208,17 +207,17 @@ namespace Teltevex.PhotosLive
 
             // The retry button is square and 2.5 bar heights on a side. The frame is three buttons
             // tall and centred vertically.
-            int eButHeight = (int)(Style.DefaultBarHeight * 2.5);
+            int ButtonSize = (int)(Style.DefaultBarHeight * 2.5);
 
             base.InnerBounds = new Rectangle(Style.DefaultBarHeight,
-                (this.Height / 2) - (int)(eButHeight * 1.5), this.Width - (Style.DefaultBarHeight * 2), eButHeight * 3);
+                (this.Height / 2) - (int)(ButtonSize * 1.5), this.Width - (Style.DefaultBarHeight * 2), ButtonSize * 3);
 
-            this.TryAgain.Bounds = new Rectangle((this.Width - eButHeight) / 2, base.InnerBounds.Bottom - Style.DefaultMargin - eButHeight, eButHeight, eButHeight);
+            this.TryAgain.Bounds = new Rectangle((this.Width - ButtonSize) / 2, base.InnerBounds.Bottom - Style.DefaultMargin - ButtonSize, ButtonSize, ButtonSize);
 
             this.MyHelp.Bounds = new Rectangle(this.InnerBounds.Left + Style.DefaultMargin,
                 this.InnerBounds.Top + Style.DefaultMargin + Style.DefaultMargin + Style.DefaultBarHeight,
                 this.InnerBounds.Width - Style.DefaultMargin - Style.DefaultMargin,
-                this.InnerBounds.Height - (eButHeight * 2));
+                this.InnerBounds.Height - (ButtonSize * 2));
 
             base.OnResize(e);
         }
