@@ -67,23 +67,23 @@ namespace Teltevex.PhotosLive
         {
             // Both buttons are a third of the width and centred. For example, a width of 900 gives
             // buttons 300 wide at x = 300.
-            int eW = this.Width / 3;
-            int eH = (Style.DefaultMargin * 4) + (Style.DefaultBarHeight * 4);
+            int BoxWidth = this.Width / 3;
+            int BoxHeight = (Style.DefaultMargin * 4) + (Style.DefaultBarHeight * 4);
 
             // The frame is one margin wider than the buttons on each side and is centred
-            // vertically around the eH block.
-            base.InnerBounds = new Rectangle((this.Width - eW) / 2 - Style.DefaultMargin, (this.Height - eH) / 2 - Style.DefaultMargin,
-                eW + (Style.DefaultMargin * 2), eH);
+            // vertically around the box.
+            base.InnerBounds = new Rectangle((this.Width - BoxWidth) / 2 - Style.DefaultMargin, (this.Height - BoxHeight) / 2 - Style.DefaultMargin,
+                BoxWidth + (Style.DefaultMargin * 2), BoxHeight);
 
             // The first button sits one bar height below the top of the frame, leaving room for
             // the title.
             this.MyPageColor.Bounds = new Rectangle(
-                (this.Width - eW) / 2, base.InnerBounds.Top + (Style.DefaultMargin*2) + (Style.DefaultBarHeight),
-                eW, (int)(Style.DefaultBarHeight * 1.5));
+                (this.Width - BoxWidth) / 2, base.InnerBounds.Top + (Style.DefaultMargin*2) + (Style.DefaultBarHeight),
+                BoxWidth, (int)(Style.DefaultBarHeight * 1.5));
 
             this.MyPageImage.Bounds = new Rectangle(
-                (this.Width - eW) / 2, base.InnerBounds.Top + (Style.DefaultMargin * 4) + (Style.DefaultBarHeight * 2),
-                eW, (int)(Style.DefaultBarHeight * 1.5));
+                (this.Width - BoxWidth) / 2, base.InnerBounds.Top + (Style.DefaultMargin * 4) + (Style.DefaultBarHeight * 2),
+                BoxWidth, (int)(Style.DefaultBarHeight * 1.5));
 
             base.OnResize(e);
         }

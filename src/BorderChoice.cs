@@ -25,20 +25,19 @@ namespace Teltevex.PhotosLive
         {
             base.OnPaint(e);
 
-            // RowCount is in fact the number of columns across (8) and ColCount the number of rows
-            // (4); at most 32 styles fit, and further ones are placed outside the grid.
-            int RowCount = 8;
-            int ColCount = 4;
+            // At most 32 styles fit, and further ones are placed outside the grid.
+            int ColumnCount = 8;
+            int RowCount = 4;
 
             Rectangle WorkArea = new Rectangle(Style.DefaultMargin, Style.DefaultMargin * 2 + Style.DefaultBarHeight, Width - Style.DefaultMargin * 2, Height - Style.DefaultMargin * 3 - Style.DefaultBarHeight);
 
             // Adding one margin before dividing lets the last cell's trailing gap fall outside the
             // work area.
-            int FieldWidth = (WorkArea.Width + Style.DefaultMargin) / RowCount;
-            int FieldHeight = (WorkArea.Height + Style.DefaultMargin) / ColCount;
+            int FieldWidth = (WorkArea.Width + Style.DefaultMargin) / ColumnCount;
+            int FieldHeight = (WorkArea.Height + Style.DefaultMargin) / RowCount;
 
+            int MyColumn = 0;
             int MyRow = 0;
-            int MyCol = 0;
 
             foreach (PhotoStyles MyStyle in Enum.GetValues(typeof(PhotoStyles)))
             {
@@ -48,19 +47,19 @@ namespace Teltevex.PhotosLive
                 if (MyStyle != PhotoStyles.NoBorderAndPadding && MyStyle != PhotoStyles.MediumPaddingWithNoBorder)
                 {
                     Rectangle BoxArea = new Rectangle(
-                        WorkArea.Left + FieldWidth * MyRow,
-                        WorkArea.Top + FieldHeight * MyCol,
+                        WorkArea.Left + FieldWidth * MyColumn,
+                        WorkArea.Top + FieldHeight * MyRow,
                         FieldWidth - Style.DefaultMargin,
                         FieldHeight - Style.DefaultMargin * 3);
 
                     Art.DrawTextInMiddle(e.Graphics, AddSpaces(MyStyle.ToString()), Style.DefaultMargin, Style.TextBrush, new Rectangle(BoxArea.Left, BoxArea.Bottom, BoxArea.Width, Style.DefaultMargin + Style.DefaultMargin));
                     PrintAlbum.RenderPhotoStyle(e.Graphics, MyStyle, null, BoxArea, Style.DefaultMargin / 2, 100, false);
 
-                    MyRow++;
-                    if (MyRow >= RowCount)
+                    MyColumn++;
+                    if (MyColumn >= ColumnCount)
                     {
-                        MyRow = 0;
-                        MyCol++;
+                        MyColumn = 0;
+                        MyRow++;
                     }
                 }
             }
@@ -90,16 +89,16 @@ namespace Teltevex.PhotosLive
         {
             // The layout here must stay identical to OnPaint, or taps select a different style
             // than the one drawn.
-            int RowCount = 8;
-            int ColCount = 4;
+            int ColumnCount = 8;
+            int RowCount = 4;
 
             Rectangle WorkArea = new Rectangle(Style.DefaultMargin, Style.DefaultMargin * 2 + Style.DefaultBarHeight, Width - Style.DefaultMargin * 2, Height - Style.DefaultMargin * 3 - Style.DefaultBarHeight);
 
-            int FieldWidth = (WorkArea.Width + Style.DefaultMargin) / RowCount;
-            int FieldHeight = (WorkArea.Height + Style.DefaultMargin) / ColCount;
+            int FieldWidth = (WorkArea.Width + Style.DefaultMargin) / ColumnCount;
+            int FieldHeight = (WorkArea.Height + Style.DefaultMargin) / RowCount;
 
+            int MyColumn = 0;
             int MyRow = 0;
-            int MyCol = 0;
 
             foreach (PhotoStyles MyStyle in Enum.GetValues(typeof(PhotoStyles)))
             {
@@ -107,8 +106,8 @@ namespace Teltevex.PhotosLive
                 if (MyStyle != PhotoStyles.NoBorderAndPadding && MyStyle != PhotoStyles.MediumPaddingWithNoBorder)
                 {
                     Rectangle BoxArea = new Rectangle(
-                        WorkArea.Left + FieldWidth * MyRow,
-                        WorkArea.Top + FieldHeight * MyCol,
+                        WorkArea.Left + FieldWidth * MyColumn,
+                        WorkArea.Top + FieldHeight * MyRow,
                         FieldWidth - Style.DefaultMargin,
                         FieldHeight - Style.DefaultMargin * 3);
 
@@ -122,11 +121,11 @@ namespace Teltevex.PhotosLive
                         }
                     }
 
-                    MyRow++;
-                    if (MyRow >= RowCount)
+                    MyColumn++;
+                    if (MyColumn >= ColumnCount)
                     {
-                        MyRow = 0;
-                        MyCol++;
+                        MyColumn = 0;
+                        MyRow++;
                     }
                 }
             }

@@ -71,8 +71,8 @@ namespace Teltevex.Photo.Library
 				Rectangle T = Place(Text.Bounds, R);
 				if (Text.FillColor.A > 0) using (Brush B = new SolidBrush(Text.FillColor)) g.FillRectangle(B, T);
 				if (!Print) using (Pen Line = new Pen(Color.Gray) { DashStyle = DashStyle.Dash }) g.DrawRectangle(Line, T);
-				int Size = Array.IndexOf(MySizes, Text.FontSize);
-				using (Font F = new Font(String.IsNullOrEmpty(Text.FontName) ? FontFamily.GenericSansSerif.Name : Text.FontName, Math.Max(1, Unit * MyScales[(Size < 0) ? 2 : Size]), GraphicsUnit.Pixel))
+				int SizeIndex = Array.IndexOf(MySizes, Text.FontSize);
+				using (Font F = new Font(String.IsNullOrEmpty(Text.FontName) ? FontFamily.GenericSansSerif.Name : Text.FontName, Math.Max(1, Unit * MyScales[(SizeIndex < 0) ? 2 : SizeIndex]), GraphicsUnit.Pixel))
 				using (Brush B = new SolidBrush(Text.TextColor.IsEmpty ? Color.Black : Text.TextColor))
 				using (StringFormat S = new StringFormat() { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center })
 				{

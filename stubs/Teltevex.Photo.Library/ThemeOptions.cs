@@ -114,13 +114,13 @@ namespace Teltevex.Photo.Library
 		{
 			int M = Style.DefaultMargin, Bar = Style.DefaultBarHeight;
 			int Row = (Height - Bar * 3 - M * 4) / 2;
-			int Tiles = (Width - M * 2) * 3 / 4;
+			int TilesWidth = (Width - M * 2) * 3 / 4;
 			for (int i = 0; i < 2; i++)
 			{
 				int Top = Bar + M * 2 + i * (Row + Bar + M);
 				((i == 0) ? MyFullText : MyBlankText).Bounds = new Rectangle(M, Top, Width - M * 2, Bar);
-				PlaceTiles(i * 3, Album, i == 0, new Rectangle(M, Top + Bar, Tiles, Row), 3, 3);
-				((i == 0) ? MyMoreFull : MyMoreBlank).Bounds = new Rectangle(M + Tiles, Top + Bar, Width - Tiles - M * 3, Math.Min(Row - M, Tiles / 3 - M));
+				PlaceTiles(i * 3, Album, i == 0, new Rectangle(M, Top + Bar, TilesWidth, Row), 3, 3);
+				((i == 0) ? MyMoreFull : MyMoreBlank).Bounds = new Rectangle(M + TilesWidth, Top + Bar, Width - TilesWidth - M * 3, Math.Min(Row - M, TilesWidth / 3 - M));
 			}
 			base.OnResize(e);
 		}
