@@ -57,7 +57,7 @@ namespace Teltevex.PhotosLive
 			Font font = Style.GetFont(PaddingY * 1.5f);
 			string title = Language.Get("TotalCds", CDs);
 			SizeF size = e.Graphics.MeasureString(title, font, e.MarginBounds.Width, Art.SFormat);
-			e.Graphics.DrawString(title, font, Brushes.Black, (float)e.MarginBounds.Left, Y, Art.SFormat);
+			e.Graphics.DrawString(title, font, Brushes.Black, e.MarginBounds.Left, Y, Art.SFormat);
 			// With margins 800 wide, padding starts at 40 and the title font is 60. Padding then
 			// halves to 20, which is also the size of the body font.
 			PaddingY /= 2;
@@ -68,22 +68,22 @@ namespace Teltevex.PhotosLive
 
 			int photos = Images.CountBurn;
 			size = e.Graphics.MeasureString(Language.Get("TotalPhotos", photos), font, e.MarginBounds.Width, Art.SFormat);
-			e.Graphics.DrawString(Language.Get("TotalPhotos", photos), font, Brushes.Black, (float)e.MarginBounds.Left, Y, Art.SFormat);
+			e.Graphics.DrawString(Language.Get("TotalPhotos", photos), font, Brushes.Black, e.MarginBounds.Left, Y, Art.SFormat);
 			Y += PaddingY + (int)size.Height;
 
-			string currency = null;
+			string amount = null;
 			double price = PrinterSettings.CDBurnPrice;
 			if (price > 0)
 			{
-				currency = PrinterSettings.CurrencySymbol + Tools.ToMoney((float)price);
-				size = e.Graphics.MeasureString(Language.Get("ReceiptPrice") + " - " + currency + " " + Language.Get("EachCD"), font, e.MarginBounds.Width, Art.SFormat);
-				e.Graphics.DrawString(Language.Get("ReceiptPrice") + " - " + currency + " " + Language.Get("EachCD"), font, Brushes.Black, (float)e.MarginBounds.Left, Y, Art.SFormat);
+				amount = PrinterSettings.CurrencySymbol + Tools.ToMoney((float)price);
+				size = e.Graphics.MeasureString(Language.Get("ReceiptPrice") + " - " + amount + " " + Language.Get("EachCD"), font, e.MarginBounds.Width, Art.SFormat);
+				e.Graphics.DrawString(Language.Get("ReceiptPrice") + " - " + amount + " " + Language.Get("EachCD"), font, Brushes.Black, e.MarginBounds.Left, Y, Art.SFormat);
 				Y += PaddingY + (int)size.Height;
 
 				// Total is the per-disc price times CDs, so 2.50 for 3 discs prints 7.50.
-				currency = PrinterSettings.CurrencySymbol + Tools.ToMoney(price * CDs);
-				size = e.Graphics.MeasureString(Language.Get("ReceiptTotal") + " - " + currency, font, e.MarginBounds.Width, Art.SFormat);
-				e.Graphics.DrawString(Language.Get("ReceiptTotal") + " - " + currency, font, Brushes.Black, (float)e.MarginBounds.Left, Y, Art.SFormat);
+				amount = PrinterSettings.CurrencySymbol + Tools.ToMoney(price * CDs);
+				size = e.Graphics.MeasureString(Language.Get("ReceiptTotal") + " - " + amount, font, e.MarginBounds.Width, Art.SFormat);
+				e.Graphics.DrawString(Language.Get("ReceiptTotal") + " - " + amount, font, Brushes.Black, e.MarginBounds.Left, Y, Art.SFormat);
 				Y += PaddingY + (int)size.Height;
 			}
 

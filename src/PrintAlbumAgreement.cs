@@ -30,7 +30,7 @@ namespace Teltevex.PhotosLive
         string MyOrderId = null;
 
         // What the last paint showed: the order lines and the total.
-        StringBuilder MyString;
+        StringBuilder MyOrderLines;
         string PriceLine = null;
 
         public PrintAlbumAgreement()
@@ -98,49 +98,49 @@ namespace Teltevex.PhotosLive
         {
             base.OnPaint(e);
 
-            MyString = new StringBuilder();
+            MyOrderLines = new StringBuilder();
 
             PriceLine = PrinterSettings.CurrencySymbol + Tools.ToMoney(MyAlbum.Price);
 
             // A negative album price means the price is not yet known and is shown as pending;
             // zero shows the formatted zero price without "each".
             if (MyAlbum.Price > 0)
-                MyString.Append(MyAlbum.Name + " (" + MyLayout.ThemeName + ") " + PriceLine + " " + Language.Get("Each") + "\r\n");
+                MyOrderLines.Append(MyAlbum.Name + " (" + MyLayout.ThemeName + ") " + PriceLine + " " + Language.Get("Each") + "\r\n");
             else if (MyAlbum.Price < 0)
-                MyString.Append(MyAlbum.Name + " (" + MyLayout.ThemeName + ") " + Language.Get("Pending") + "\r\n");
+                MyOrderLines.Append(MyAlbum.Name + " (" + MyLayout.ThemeName + ") " + Language.Get("Pending") + "\r\n");
             else
-                MyString.Append(MyAlbum.Name + " (" + MyLayout.ThemeName + ") " + PriceLine + "\r\n");
+                MyOrderLines.Append(MyAlbum.Name + " (" + MyLayout.ThemeName + ") " + PriceLine + "\r\n");
 
             if (MyCover != null)
             {
-                MyString.Append(MyCover.Group + " (" + MyCover.Name + ") ");
+                MyOrderLines.Append(MyCover.Group + " (" + MyCover.Name + ") ");
                 // A negative cover price means the price has to be asked for; each branch ends the
                 // line, so the size text starts a line of its own.
                 if (MyCover.Price < 0)
                 {
-                    MyString.Append(Language.Get("SeeManager") + "\r\n");
+                    MyOrderLines.Append(Language.Get("SeeManager") + "\r\n");
                 }
                 else if (MyCover.Price == 0)
                 {
-                    MyString.Append(Language.Get("Free") + "\r\n");
+                    MyOrderLines.Append(Language.Get("Free") + "\r\n");
                 }
                 else
                 {
-                    MyString.Append(" " + PrinterSettings.CurrencySymbol + Tools.ToMoney(MyCover.Price) + " " + Language.Get("Each") + "\r\n");
+                    MyOrderLines.Append(" " + PrinterSettings.CurrencySymbol + Tools.ToMoney(MyCover.Price) + " " + Language.Get("Each") + "\r\n");
                 }
             }
 
-            MyString.Append(MyLayout.Width + " " + Language.Get("X") + " " + MyLayout.Height + " " + Language.Get("CM") + " (" + Language.Get("ShortWidth") + Language.Get("X") + Language.Get("ShortHeight") + ")\r\n");
+            MyOrderLines.Append(MyLayout.Width + " " + Language.Get("X") + " " + MyLayout.Height + " " + Language.Get("CM") + " (" + Language.Get("ShortWidth") + Language.Get("X") + Language.Get("ShortHeight") + ")\r\n");
 
             // Copy count comes from Images.Copies and multiplies album and cover but not the PDF
             // charge.
-            int I = Images.Copies;
+            int Copies = Images.Copies;
 
-            if (I > 1)
-                MyString.Append(Language.Get("TotalCopies", I) + "\r\n");
+            if (Copies > 1)
+                MyOrderLines.Append(Language.Get("TotalCopies", Copies) + "\r\n");
 
             if (MyHasSavePDF)
-                MyString.Append(Language.Get("AlbumSavePDF") + " " + PrinterSettings.CurrencySymbol + Tools.ToMoney(PrinterSettings.SaveAlbumPDFPrice) + "\r\n");
+                MyOrderLines.Append(Language.Get("AlbumSavePDF") + " " + PrinterSettings.CurrencySymbol + Tools.ToMoney(PrinterSettings.SaveAlbumPDFPrice) + "\r\n");
 
             Rectangle Top = new Rectangle(
                 Style.DefaultBarHeight + Style.DefaultMargin,
@@ -151,7 +151,7 @@ namespace Teltevex.PhotosLive
             Art.FillRoundRectangle(e.Graphics, Style.MenuBrush, Top, 0.2F);
 
             // Text box leaves four bar heights on the right for the price panel.
-            Art.DrawTextInBox(e.Graphics, MyString.ToString().Trim(), Style.DefaultBarHeight * 0.6F, Style.TextBrush, new Rectangle(
+            Art.DrawTextInBox(e.Graphics, MyOrderLines.ToString().Trim(), Style.DefaultBarHeight * 0.6F, Style.TextBrush, new Rectangle(
                 Top.Left + Style.DefaultMargin, 
                 Top.Top + Style.DefaultMargin,
                 Top.Width - Style.DefaultMargin * 2 - Style.DefaultBarHeight * 4,
@@ -180,7 +180,7 @@ namespace Teltevex.PhotosLive
                 Rectangle Promotion = new Rectangle(PriceRect.Left, PriceRect.Top, PriceRect.Width, PriceRect.Height / 3 - Style.DefaultMargin / 4);
 
                 Art.FillRoundRectangle(e.Graphics, Style.MenuBrush, Promotion, 0.2F);
-                Art.DrawTextInCenter(e.Graphics, PrinterSettings.CurrencySymbol + Tools.ToMoney((Sum * I)) + " (-" + PrinterSettings.PromotionPercent + "%)", Promotion.Height * 0.75F, Style.TextBrush, Promotion);
+                Art.DrawTextInCenter(e.Graphics, PrinterSettings.CurrencySymbol + Tools.ToMoney(Sum * Copies) + " (-" + PrinterSettings.PromotionPercent + "%)", Promotion.Height * 0.75F, Style.TextBrush, Promotion);
 
                 Top = new Rectangle(PriceRect.Left, PriceRect.Top + PriceRect.Height / 3 + Style.DefaultMargin / 4, PriceRect.Width, (PriceRect.Height * 2 / 3) - Style.DefaultMargin / 4);
             }
@@ -191,20 +191,20 @@ namespace Teltevex.PhotosLive
             // PDF; otherwise the panel reads pending or free.
             if (Sum > 0 || (Sum == 0 && MyHasSavePDF && PrinterSettings.SaveAlbumPDFPrice > 0))
             {
-                double SumPdF = 0;
+                double SumPDF = 0;
                 if (MyHasSavePDF)
-                    SumPdF = PrinterSettings.SaveAlbumPDFPrice;
+                    SumPDF = PrinterSettings.SaveAlbumPDFPrice;
 
                 if (MyHasPromotion && Sum > 0)
                 {
                     // Discount covers the PDF charge too: PDF 5, sum 20, 3 copies, 10% gives (5 +
                     // 60) x 0.9 = 58.5. Percent is divided by 100F so an integer percent is not
                     // truncated to zero.
-                    PriceLine = PrinterSettings.CurrencySymbol + Tools.ToMoney((SumPdF + Sum * I) * ((100 - PrinterSettings.PromotionPercent) / 100F));
+                    PriceLine = PrinterSettings.CurrencySymbol + Tools.ToMoney((SumPDF + Sum * Copies) * ((100 - PrinterSettings.PromotionPercent) / 100F));
                 }
                 else
                 {
-                    PriceLine = PrinterSettings.CurrencySymbol + Tools.ToMoney(SumPdF + Sum * I);
+                    PriceLine = PrinterSettings.CurrencySymbol + Tools.ToMoney(SumPDF + Sum * Copies);
                 }
             }
             else

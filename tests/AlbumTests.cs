@@ -80,7 +80,7 @@ namespace Teltevex.PhotosLive.Tests
 			PrinterSettings.PromotionPercent = Percent;
 			PrinterSettings.SaveAlbumPDFPrice = PDFPrice;
 			Assert.Equal(Total, Kit.Field(Agreement, "PriceLine"));
-			Assert.Contains(Line, Kit.Field(Agreement, "MyString").ToString());
+			Assert.Contains(Line, Kit.Field(Agreement, "MyOrderLines").ToString());
 		}
 
 		/// <summary>
