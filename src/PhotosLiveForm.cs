@@ -634,7 +634,7 @@ namespace Teltevex.PhotosLive
 			MyAlbumEditor.OnLayoutTextEdit +=new LayoutTextEditHandler(MyAlbumEditor_OnLayoutTextEdit);
 			MyAlbumEditor.OnLayoutTextColor +=new LayoutTextEditHandler(MyAlbumEditor_OnLayoutTextColor);
 			MyAlbumEditor.OnLayoutTextFont+=new LayoutTextEditHandler(MyAlbumEditor_OnLayoutTextFont);
-			MyAlbumEditor.OnLayoutTextFontSize+=new LayoutTextEditHandler(MyAlbumEditor_OnLayoutTextfontSize);
+			MyAlbumEditor.OnLayoutTextFontSize+=new LayoutTextEditHandler(MyAlbumEditor_OnLayoutTextFontSize);
 			MyAlbumEditor.OnLayoutTextBackColor+=new LayoutTextEditHandler(MyAlbumEditor_OnLayoutTextBackColor);
 			MyAlbumEditor.OnLayoutPhotoFrame+=new LayoutPhotoEditHandler(MyAlbumEditor_OnLayoutPhotoFrame);
 			MyAlbumEditor.OnLayoutPhotoBorder+=new LayoutPhotoEditHandler(MyAlbumEditor_OnLayoutPhotoBorder);
@@ -1243,7 +1243,7 @@ namespace Teltevex.PhotosLive
 			MyToolbar_OnBack(this);
 		}
 
-		private void MyAlbumEditor_OnLayoutTextfontSize(LayoutText Txt)
+		private void MyAlbumEditor_OnLayoutTextFontSize(LayoutText Txt)
 		{
 			CurrentEditText = Txt;
 			ShowAlbumMenu(MenuTypes.EditLayoutFontSize);

@@ -35,8 +35,7 @@ namespace Teltevex.PhotosLive
 			// Corner diameter is twice Style.Corner; each arc spans a quarter turn, clockwise from
 			// the top-left.
 			int Radius = Style.Corner + Style.Corner;
-			GraphicsPath Path = null;
-			Path = new GraphicsPath();
+			GraphicsPath Path = new GraphicsPath();
 			Path.AddArc(0, 0, Radius, Radius, 180, 90);
 			Path.AddArc(this.Width - 1 - Radius, 0, Radius, Radius, 270, 90);
 			Path.AddArc(this.Width - 1 - Radius, this.Height - 1 - Radius, Radius, Radius, 0, 90);

@@ -28,7 +28,7 @@ namespace Teltevex.Photo.Library.Bluetooth
 					MyHandlers += value;
 					if (MyTimer != null) return;
 					MySeen = new Hashtable();
-					foreach (string File in GetPhotos()) MySeen[File] = File;
+					foreach (string Photo in GetPhotos()) MySeen[Photo] = Photo;
 					MyTimer = new System.Threading.Timer(new TimerCallback(OnTick), null, 1000, 1000);
 				}
 			}
@@ -43,9 +43,9 @@ namespace Teltevex.Photo.Library.Bluetooth
 			ArrayList Photos = new ArrayList();
 			try
 			{
-				foreach (string File in Directory.GetFiles(PrinterSettings.BluetoothFolder.Replace('\\', Path.DirectorySeparatorChar), "*", SearchOption.AllDirectories))
+				foreach (string Photo in Directory.GetFiles(PrinterSettings.BluetoothFolder.Replace('\\', Path.DirectorySeparatorChar), "*", SearchOption.AllDirectories))
 				{
-					if (Images.IsPhoto(File)) Photos.Add(File);
+					if (Images.IsPhoto(Photo)) Photos.Add(Photo);
 				}
 			}
 			catch
@@ -62,17 +62,17 @@ namespace Teltevex.Photo.Library.Bluetooth
 			{
 				string Root = PrinterSettings.BluetoothFolder.Replace('\\', Path.DirectorySeparatorChar).TrimEnd(Path.DirectorySeparatorChar);
 				Hashtable Seen = new Hashtable();
-				foreach (string File in GetPhotos())
+				foreach (string Photo in GetPhotos())
 				{
 					// A photo still being written waits for the next look.
-					if (!MySeen.ContainsKey(File) && System.IO.File.GetLastWriteTimeUtc(File) > DateTime.UtcNow.AddSeconds(-1)) continue;
-					Seen[File] = File;
-					if (MySeen.ContainsKey(File) || !System.IO.File.Exists(File)) continue;
-					string Folder = Path.GetDirectoryName(File);
+					if (!MySeen.ContainsKey(Photo) && File.GetLastWriteTimeUtc(Photo) > DateTime.UtcNow.AddSeconds(-1)) continue;
+					Seen[Photo] = Photo;
+					if (MySeen.ContainsKey(Photo) || !File.Exists(Photo)) continue;
+					string Folder = Path.GetDirectoryName(Photo);
 					string Sender = (Folder == Root) ? "" : Path.GetFileName(Folder);
 					try
 					{
-						if (MyHandlers != null) MyHandlers(File, Sender);
+						if (MyHandlers != null) MyHandlers(Photo, Sender);
 					}
 					catch (Exception Error)
 					{

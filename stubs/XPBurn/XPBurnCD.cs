@@ -72,8 +72,8 @@ namespace XPBurn
 			{
 				for (int i = 0; i < MyFiles.Count && !Cancel; i++)
 				{
-					string[] File = (string[])MyFiles[i];
-					if (!(bool)Simulate) System.IO.File.Copy(File[0], Path.Combine(MyDrive, File[1]));
+					string[] Entry = (string[])MyFiles[i];
+					if (!(bool)Simulate) File.Copy(Entry[0], Path.Combine(MyDrive, Entry[1]));
 					if (BlockProgress != null) BlockProgress(i + 1, MyFiles.Count);
 				}
 			}
@@ -95,7 +95,7 @@ namespace XPBurn
 			while (Directory.Exists(Folder + N)) N++;
 			Folder += N;
 			Directory.CreateDirectory(Folder);
-			foreach (string File in Directory.GetFiles(MyDrive)) System.IO.File.Move(File, Path.Combine(Folder, Path.GetFileName(File)));
+			foreach (string Name in Directory.GetFiles(MyDrive)) File.Move(Name, Path.Combine(Folder, Path.GetFileName(Name)));
 			foreach (string Sub in Directory.GetDirectories(MyDrive)) Directory.Move(Sub, Path.Combine(Folder, Path.GetFileName(Sub)));
 		}
 

@@ -99,7 +99,7 @@ namespace Teltevex.Client.GUI
 		public static GraphicsPath GetSymbols(Symbols Symbol, RectangleF R)
 		{
 			GraphicsPath P = new GraphicsPath();
-			float[][] Shapes = (float[][])MyShapes[(int)Symbol];
+			float[][] Shapes = MyShapes[(int)Symbol];
 			foreach (float[] Shape in Shapes)
 			{
 				PointF[] Points = new PointF[Shape.Length / 2];
@@ -114,7 +114,7 @@ namespace Teltevex.Client.GUI
 
 		static float[] MyRight = { 1, 3, 5, 3, 5, 0, 10, 5, 5, 10, 5, 7, 1, 7 };
 		static float[] MyLeft = { 9, 3, 5, 3, 5, 0, 0, 5, 5, 10, 5, 7, 9, 7 };
-		static object[] MyShapes = {
+		static float[][][] MyShapes = {
 			new float[0][],
 			new float[][] { new float[] { 3, 9, 3, 5, 0, 5, 5, 0, 10, 5, 7, 5, 7, 9 } },
 			new float[][] { new float[] { 0, 9, 1, 10, 7, 4, 6, 3 }, new float[] { 8, 0, 8.6f, 1.4f, 10, 2, 8.6f, 2.6f, 8, 4, 7.4f, 2.6f, 6, 2, 7.4f, 1.4f } },
