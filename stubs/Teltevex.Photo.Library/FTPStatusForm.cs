@@ -28,7 +28,7 @@ namespace Teltevex.Photo.Library
 				Orders.Items.Add(new ListViewItem(new string[] { Order.Name, Order.LastWriteTime.ToString("g"), Order.GetFiles("*", SearchOption.AllDirectories).Length.ToString() }));
 			}
 			if (Orders.Items.Count == 0) Orders.Items.Add(Language.Get("FTPNoOrders"));
-			System.Windows.Forms.Button Done = new System.Windows.Forms.Button() { Text = Language.Get("Close"), Bounds = new Rectangle(465, 360, 85, 30), DialogResult = DialogResult.Cancel };
+			Button Done = new Button() { Text = Language.Get("Close"), Bounds = new Rectangle(465, 360, 85, 30), DialogResult = DialogResult.Cancel };
 			Controls.Add(Orders);
 			Controls.Add(Done);
 			CancelButton = Done;
